@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MLog : MonoBehaviour
+{
+    public string exportPath = "mlog.txt";
+
+    public List<MLogEntry> logEntries;
+    public List<string> categories;
+    public int logCount = 0;
+
+    private const int MAX_ENTRIES = 10;
+    public static MLog log;
+
+    public void Awake()
+    {
+        logEntries = new List<MLogEntry>();
+        categories = new List<string>();
+        // The last instance to wake becomes the static log that the viewer reads.
+        log = this;
+        // Kept across scene loads so entries and categories survive.
+        DontDestroyOnLoad(gameObject);
+    }
+
+    public static void Log(object category, params object[] values)
+    {
+        return;
+    }
+
+    public List<MLogEntry> GetLogEntries(string category)
+    {
+        List<MLogEntry> list = new List<MLogEntry>();
+        return list;
+    }
+}
