@@ -8,7 +8,15 @@ public enum DiceValue {
   THREE = 3,
   FOUR = 4,
   FIVE = 5,
-  SIX = 6
+  SIX = 6,
+  // The same values under the names that YatzyAI and YatzyGUIController use.
+  Invalid = UNDEFINED,
+  One = ONE,
+  Two = TWO,
+  Three = THREE,
+  Four = FOUR,
+  Five = FIVE,
+  Six = SIX
 }
 
 public static class DiceMethods {

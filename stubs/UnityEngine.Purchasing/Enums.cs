@@ -1,0 +1,15 @@
+// Stand-in for Unity IAP's enums (ProductType, PurchaseFailureReason, InitializationFailureReason, PurchaseProcessingResult).
+namespace UnityEngine.Purchasing
+{
+    public enum ProductType { Consumable, NonConsumable, Subscription }
+
+    public enum PurchaseFailureReason
+    {
+        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
+        UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
+    }
+
+    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+
+    public enum PurchaseProcessingResult { Complete, Pending }
+}
