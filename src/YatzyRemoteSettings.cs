@@ -33,6 +33,7 @@ public class YatzyRemoteSettings : MonoBehaviour
         // Clear Distribution.
         if (fetched.ToString("F3") != Unity_Ads_Posibility.ToString("F3"))
         {
+            Unity_Ads_Posibility = fetched;
             PlayerPrefs.SetFloat("Unity_Ads", fetched);
             PlayerPrefs.DeleteKey("Ads_Distribution");
             PlayerPrefs.Save();

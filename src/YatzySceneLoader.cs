@@ -56,6 +56,9 @@ public class YatzySceneLoader : MonoBehaviour
             sceneName += "_iPhone";
         }
 
+        // A single load replaces every pushed scene too.
+        scenes.Clear();
+        disabledSceneObjects.Clear();
         SceneManager.LoadScene(sceneName);
     }
 

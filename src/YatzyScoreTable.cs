@@ -156,7 +156,8 @@ public class YatzyScoreTable : MonoBehaviour
 
             GameObject labelObject = new GameObject("Label", typeof(RectTransform));
             labelObject.transform.SetParent(buttonObject.transform, false);
-            labelObject.AddComponent<Text>().text = LocalizationManager.GetTermTranslation("YatzyGame_ScoreTable_" + ROW_TERMS[r]);
+            string label = LocalizationManager.GetTermTranslation("YatzyGame_ScoreTable_" + ROW_TERMS[r]);
+            labelObject.AddComponent<Text>().text = string.IsNullOrEmpty(label) ? ROW_TERMS[r] : label;
 
             rowButtons.Add(actionButton);
         }
