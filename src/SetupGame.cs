@@ -270,11 +270,11 @@ public class SetupGame : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             players[i].gameObject.SetActive(i < n);
-            var imageToggle = players[i].GetComponentInChildren<ImageToggle>();
+            var imageToggle = players[i].GetComponentInChildren<ImageToggle>(true);
 
           
                 
-			if (players[i].GetComponentInChildren<InputField> ().text.Trim ().Length == 0) {
+			if (players[i].GetComponentInChildren<InputField> (true).text.Trim ().Length == 0) {
 				int imgId = imageToggle.CurrentImage ();
 				// An avatar index outside the name table falls back to entry 0 instead of
 				// throwing.
@@ -282,7 +282,7 @@ public class SetupGame : MonoBehaviour
 					Debug.LogWarning ("imgId " + imgId + " player " + i);
 					imgId = 0;
 				}
-				players [i].GetComponentInChildren<InputField> ().text = config.playerNamesStandard [i] [imgId];
+				players [i].GetComponentInChildren<InputField> (true).text = config.playerNamesStandard [i] [imgId];
 			}
         }
 

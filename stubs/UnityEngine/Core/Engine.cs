@@ -75,7 +75,11 @@ namespace UnityEngine
             ProcessLoads();
             var actions = nextFrame.ToList();
             nextFrame.Clear();
-            foreach (Action a in actions) a();
+            foreach (Action a in actions)
+            {
+                try { a(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             foreach (Behaviour b in Behaviours()) if (!b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start", null, false); }
             foreach (Behaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled) Call(b, "FixedUpdate", null, false);
             foreach (Behaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled) Call(b, "Update", null, false);
