@@ -49,6 +49,14 @@ namespace YatzyHost
         {
             string[] parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0) return true;
+            // A name may hold spaces: click takes the rest of the line, select all but its last word.
+            if (parts[0] == "click" && parts.Length > 1) parts = new[] { parts[0], line.Trim().Substring(6).Trim() };
+            if (parts[0] == "select" && parts.Length > 2)
+            {
+                string rest = line.Trim().Substring(7).Trim();
+                int cut = rest.LastIndexOf(' ');
+                parts = new[] { parts[0], rest.Substring(0, cut), rest.Substring(cut + 1) };
+            }
             switch (parts[0])
             {
                 case "show": Show(output); break;
@@ -109,6 +117,7 @@ namespace YatzyHost
         {
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
             {
+                if (!UIClick.IsReachable(go)) continue;
                 string path = PathOf(go.transform);
                 InputField field = go.GetComponent<InputField>();
                 Button button = go.GetComponent<Button>();

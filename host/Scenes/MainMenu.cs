@@ -85,6 +85,18 @@ namespace YatzyHost
 
             Dropdown language = Make.Dropdown("Language", root);
             language.gameObject.AddComponent<SetLanguageDropdown>();
+            // A SetLanguage button per language of the term table, and the ToggleLanguage cycler that its button starts.
+            foreach (string name in LocalizationManager.GetAllLanguages())
+            {
+                Button setButton = Make.Button("Language" + name, root, name);
+                var set = setButton.gameObject.AddComponent<SetLanguage>();
+                set._Language = name;
+                setButton.onClick.AddListener(set.ApplyLanguage);
+            }
+            GameObject cycler = Make.Go("LanguageCycler", root);
+            cycler.AddComponent<ToggleLanguage>();
+            cycler.SetActive(false);
+            Make.Button("CycleLanguages", root, "Cycle languages", () => cycler.SetActive(true));
 
             Dropdown graphics = Make.Dropdown("Quality", root);
             graphics.AddOptions(new List<string> { "Low", "Medium", "High" });

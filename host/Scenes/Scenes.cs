@@ -30,7 +30,8 @@ namespace YatzyHost
             source.loop = true;
             music.AddComponent<MusicPlayer>().audioSource = source;
             Make.Plain("RemoteSettings", null, typeof(YatzyRemoteSettings));
-            Make.Plain("RestartHandler", null, typeof(ApplicationRestartHandler));
+            // Its Start keeps it (DontDestroyOnLoad), but here MainMenu loads before any Start runs, so it is kept now.
+            Object.DontDestroyOnLoad(Make.Plain("RestartHandler", null, typeof(ApplicationRestartHandler)));
             Make.Plain("MLog", null, typeof(MLog));
         }
     }

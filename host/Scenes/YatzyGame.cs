@@ -134,11 +134,13 @@ namespace YatzyHost
             canvas.gameObject.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
             canvas.gameObject.AddComponent<YatzySceneDisableOnPushScene>().OnlyCanvas = true;
             Transform root = canvas.transform;
+            // Places a UI object by its lower left corner (x, y) and size, in pixels of its parent's rect.
             System.Action<GameObject, float, float, float, float> place = (go, x, y, w, h) =>
             {
                 var rt = (RectTransform)go.transform;
+                Rect parent = ((RectTransform)rt.parent).rect;
                 rt.sizeDelta = new Vector2(w, h);
-                rt.localPosition = new Vector3(x - Screen.width / 2f + w / 2, y - Screen.height / 2f + h / 2, 0);
+                rt.localPosition = new Vector3(parent.xMin + x + w / 2, parent.yMin + y + h / 2, 0);
             };
 
             // The score table (left part of the screen): one row per YatzyPadRows value, each a row object with its
