@@ -23,6 +23,11 @@ namespace YatzyHost
             GameObject logoSprite = Make.Plain("LogoSprite", background.transform, typeof(LogoAspectAdjuster));
             var logoRenderer = logoSprite.AddComponent<SpriteRenderer>();
             logoRenderer.sprite = Make.Sprite("Logo");
+            // The die beside the logo: spins in when the menu shows, and again with a random sound when tapped.
+            GameObject menuDie = Make.Plain("MenuDie", background.transform);
+            Make.Audio(menuDie, "spin");
+            menuDie.AddComponent<PlayRandomSound>().sounds.AddRange(new[] { Make.Clip("spin1"), Make.Clip("spin2") });
+            menuDie.AddComponent<SpinDice>().delay = 0.5f;
 
             // The menu canvas.
             Canvas canvas = Make.Canvas("MainMenuCanvas");

@@ -24,6 +24,7 @@ namespace I2.Loc
                 iLanguage = 0;  // Language not found
             else
                 iLanguage = (iLanguage + 1) % alllanguages.Count;  // Find the next language
+            I2.Loc.LocalizationManager.CurrentLanguage = alllanguages[iLanguage];
 
             // Reschedules itself, so this repeats every three seconds.
             Invoke("test", 3);
