@@ -66,7 +66,6 @@ public class SetupGame : MonoBehaviour
     private void PlayerAuthenticateFailed(SocialLogin sociallogin)
     {
         socialNetworkFail = true;
-        UpdateGameType(false);
 
         playerNamesOnline.transform.parent.GetComponentInChildren<YatzyPlayerToggle>().UpdatePlayerName(false);
         startButton.interactable = true;

@@ -34,8 +34,7 @@ public class YatzyGameConfig : MonoBehaviour
 
     public void Awake()
     {
-        // Arrays are sized for four seats regardless of numberOfPlayers, so seats above the count
-        // keep default values.
+        // Arrays are sized for four seats regardless of numberOfPlayers.
         this.players = new YatzyPlayerType[4];
         this.playerNames = new string[4];
         this.playerNamesStandard = new string[4][];
@@ -91,7 +90,7 @@ public class YatzyGameConfig : MonoBehaviour
         // Clamped to the four seats the arrays hold, so a bad saved value cannot index past them.
         numberOfPlayers = Mathf.Clamp(PlayerPrefs.GetInt("YatzyGameConfig.numberOfPlayers", 4), 0, 4);
 
-        playerSprites = new Sprite[numberOfPlayers];
+        playerSprites = new Sprite[4];
 
         int[] standardIcons = { 0, 1, 2, 2 }; // 0 - woman; 1 - man; 2 - robot
 
@@ -100,7 +99,9 @@ public class YatzyGameConfig : MonoBehaviour
         Awake();
 
         playerIcons = new int[4];
-        for (int i = 0; i < numberOfPlayers; i++)
+        // All four seats are read, as SaveConfig writes them, so seats above the count come back
+        // as saved when more players are picked.
+        for (int i = 0; i < players.Length; i++)
         {
             // By default seat 0 gets type 0 and every other seat gets type 1.
             players[i] = (YatzyPlayerType)PlayerPrefs.GetInt("YatzyGameConfig.playerType" + i, i == 0 ? 0 : 1);
