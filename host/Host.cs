@@ -123,7 +123,7 @@ namespace YatzyHost
                 Button button = go.GetComponent<Button>();
                 Text text = go.GetComponent<Text>();
                 if (field != null) output.WriteLine(path + " [input] " + field.text);
-                else if (button != null) output.WriteLine(path + " [button" + (button.interactable ? "" : ", disabled") + "] " + Label(go));
+                else if (button != null) output.WriteLine(path + " [button" + (button.IsInteractable() && button.enabled ? "" : ", disabled") + "] " + Label(go));
                 else if (text != null && text.enabled && go.GetComponentInParent<Button>() == null && go.GetComponentInParent<InputField>() == null && text.text.Length > 0)
                     output.WriteLine(path + ": " + text.text);
             }
