@@ -77,7 +77,12 @@ public class IAPController : MonoBehaviour
 
     private void PurchaseCompleted(bool success, Product p, PurchaseFailureReason r)
     {
-        // The spinner is hidden and products refreshed for both success and failure.
+        // The spinner is stopped, hidden and products refreshed for both success and failure.
+        CountDownTimer timer = workingAnimation.gameObject.GetComponentInChildren<CountDownTimer>();
+        if (timer != null)
+        {
+            timer.StopAnimate();
+        }
         workingAnimation.gameObject.SetActive(false);
 
         RefreshProducts();

@@ -143,8 +143,8 @@ public class SocialLogin : MonoBehaviour {
     return playServiceStatus;
   }
 
-  private void ProcessAuthentication(bool success) {
-    loginError = "";
+  private void ProcessAuthentication(bool success, string error) {
+    loginError = success ? "" : error;
     bool firstTimeLogin = false;
 
     var str = success ? "success" : "fail";

@@ -13,8 +13,8 @@ namespace UnityEngine.SocialPlatforms
             public string userName { get { return authenticated ? Environment.UserName : string.Empty; } }
             public string id { get { return authenticated ? "local:" + Environment.UserName : "0"; } }
 
-            // Signs in on the next frame; fails once when Social.StandInFailNextLogin is set.
-            public void Authenticate(Action<bool> callback)
+            // Signs in on the next frame; fails once, with that error text, when Social.StandInFailNextLogin is set.
+            public void Authenticate(Action<bool, string> callback)
             {
                 Debug.Log("[social] authenticating " + Environment.UserName);
                 Engine.NextFrame(() => {
@@ -23,7 +23,7 @@ namespace UnityEngine.SocialPlatforms
                     Social.standInAuthenticated = fail == null;
                     if (fail != null) Debug.LogWarning("[social] sign-in failed: " + fail);
                     else Debug.Log("[social] signed in as " + Environment.UserName);
-                    if (callback != null) callback(fail == null);
+                    if (callback != null) callback(fail == null, fail);
                 });
             }
         }

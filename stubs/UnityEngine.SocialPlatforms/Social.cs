@@ -34,7 +34,7 @@ namespace UnityEngine
 
         // --- stand-in only ---
         internal static bool standInAuthenticated;
-        /// <summary>Stand-in only: when set, the next Authenticate fails (this text is logged), then it clears.</summary>
+        /// <summary>Stand-in only: when set, the next Authenticate fails with this error text, then it clears.</summary>
         public static string StandInFailNextLogin;
         /// <summary>Stand-in only: achievement id to highest reported percent.</summary>
         public static readonly Dictionary<string, double> StandInProgress = new Dictionary<string, double>();

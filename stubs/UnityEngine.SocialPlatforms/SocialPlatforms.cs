@@ -18,7 +18,7 @@ namespace UnityEngine.SocialPlatforms
         bool authenticated { get; }
         string userName { get; }
         string id { get; }
-        void Authenticate(Action<bool> callback);
+        void Authenticate(Action<bool, string> callback);
     }
 
     public interface IAchievement
