@@ -259,7 +259,7 @@ public class YatzyGUIController : MonoBehaviour {
 		}
 
 		game.SetNumberOfNetworkPlayers(numberOfPlayers);
-		voteToStart.SetActive(true);
+		voteToStart.SetActive(false);
 		searchingForPlayers.SetActive(false);
 		gameOverMultiWinnersPanel.HideGameOverPanel();
 		gameOverPanel.HideGameOverPanel();
@@ -340,6 +340,7 @@ public class YatzyGUIController : MonoBehaviour {
 		{
 			players[i].playerIndex = i;
 		}
+		UpdateVoteToStartButton();
 
 		return playerComponent;
 	}
@@ -1661,7 +1662,7 @@ public class YatzyGUIController : MonoBehaviour {
 		{
 			audioManager.roll2.PlayDelayed(0.2f);
 		}
-		else if (rollCount < 4)
+		else if (rollCount <= 4)
 		{
 			audioManager.roll3and4.PlayDelayed(0.2f);
 		}

@@ -92,7 +92,7 @@ namespace Photon
                     if (PhotonNetwork.insideLobby)
                         PhotonNetwork.LeaveLobby();
                 }
-                PhotonNetwork.playerName = SocialLogin.GetSocialLogin().loginName;
+                PhotonNetwork.playerName = yatzyGameConfig.onlinePlayerName;
                 Hashtable props = new Hashtable
                     {
                         {"spritename", yatzyGameConfig.onlinePlayerSprites}, 
