@@ -7,5 +7,6 @@ public enum ImageHighlightType
     NonClickable,
     ClickableScore,
     ClickableNoScore,
-    Highlight
+    // ImageHighlight reads the clickable-score state (the shown highlight) under this name.
+    Highlight = ClickableScore
 }

@@ -24,12 +24,26 @@ public class MLog : MonoBehaviour
 
     public static void Log(object category, params object[] values)
     {
-        return;
+        if (log == null)
+            return;
+        // Ids count every entry ever logged; each category keeps only its last MAX_ENTRIES entries.
+        MLogEntry entry = new MLogEntry(category, values, log.logCount++);
+        if (!log.categories.Contains(entry.category))
+            log.categories.Add(entry.category);
+        log.logEntries.Add(entry);
+        List<MLogEntry> same = log.GetLogEntries(entry.category);
+        if (same.Count > MAX_ENTRIES)
+            log.logEntries.Remove(same[0]);
     }
 
     public List<MLogEntry> GetLogEntries(string category)
     {
         List<MLogEntry> list = new List<MLogEntry>();
+        foreach (MLogEntry entry in logEntries)
+        {
+            if (entry.category == category)
+                list.Add(entry);
+        }
         return list;
     }
 }

@@ -248,6 +248,10 @@ public class PhotonYatzyPlayer: Photon.PunBehaviour {
 	[PunRPC]
 	private void RPCReportLog(string log, int playerid)
 	{
+		// Each player's reported log is saved in its own file: the player index, then MLog's export file name.
+		string path = System.IO.Path.Combine(Application.persistentDataPath, playerid + "_" + MLog.log.exportPath);
+		System.IO.File.WriteAllText(path, log);
+		Debug.Log("Saved log of player " + playerid + " to " + path);
 	}
 
 	[PunRPC]

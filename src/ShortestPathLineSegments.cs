@@ -43,7 +43,8 @@ public class ShortestPathLineSegments : IShortestPath<ShortestPathLineSegmentsSt
         // initialSegment must be a valid segment index.
         startSectionFlags[initialSegment] = true;
 
-        var startState = new ShortestPathLineSegmentsState(lineSegments[initialSegment].Item1, startSectionFlags);
+        // The initial segment is walked first, so the search goes from its end back to its start.
+        var startState = new ShortestPathLineSegmentsState(lineSegments[initialSegment].Item2, startSectionFlags);
         var goalState = new ShortestPathLineSegmentsState(lineSegments[initialSegment].Item1, startSectionFlags);
 
         var result = gs.GetShortestPath(startState, goalState);

@@ -143,10 +143,10 @@ public class TexturePainter
             //draw border bottom
             DrawTextureLinear(sourceTexture, new Rect(patchXInt[0], sourceTexture.height - (sourceTexture.height - patchYInt[1]),
                                                       sourceTexture.width - (sourceTexture.width - patchXInt[1]) - patchXInt[0],
-                                                      patchYInt[0]),
+                                                      sourceTexture.height - patchYInt[1]),
                                              new Rect(patchXInt[0], this.texture.height - (sourceTexture.height - patchYInt[1]),
                                                       this.texture.width - (sourceTexture.width - patchXInt[1]) - patchXInt[0],
-                                                      patchYInt[0]));
+                                                      sourceTexture.height - patchYInt[1]));
 
             //draw border left
             DrawTextureLinear(sourceTexture, new Rect(0, patchYInt[0],

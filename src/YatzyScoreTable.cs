@@ -64,6 +64,13 @@ public class YatzyScoreTable : MonoBehaviour
             game = FindObjectOfType<YatzyGame>();
         }
 
+        // The grid behind the cells is drawn to the table's size on screen.
+        ScoreTableBackground background = GetComponent<ScoreTableBackground>();
+        if (background != null)
+        {
+            background.UpdateSprite();
+        }
+
         if (rowButtons == null || rowButtons.Count == 0)
         {
             rowButtons = new List<ActionButton>(GetComponentsInChildren<ActionButton>(true));

@@ -273,6 +273,8 @@ namespace YatzyHost
             Make.Button("RateLater", review.transform, "Later", controller.RateGameLater);
             Make.Button("RateNow", review.transform, "Rate now", controller.RateGameNow);
 
+            DebugTools(root);
+
             controller.networkManager = lobby;
             controller.game = game;
             controller.throwButtonDisable = throwDisable;

@@ -1,9 +1,9 @@
-// Stand-in for UnityEngine.QualitySettings (Unity): keeps the chosen quality level.
+// Stand-in for UnityEngine.QualitySettings (Unity): keeps the chosen quality level (the game's project defines three).
 namespace UnityEngine
 {
     public static class QualitySettings
     {
-        static readonly string[] levelNames = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
+        static readonly string[] levelNames = { "Fastest", "Good", "Fantastic" };
         static int level = levelNames.Length - 1;
 
         public static int GetQualityLevel() => level;

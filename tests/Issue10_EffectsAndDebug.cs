@@ -1,0 +1,268 @@
+// Issue 10: sound and music, graphics quality, debug tools and MLog, more games, the visual effects.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using YatzyHost;
+
+namespace YatzyTests
+{
+    public class Issue10_EffectsAndDebug : Harness
+    {
+        public override void Dispose()
+        {
+            PhotonYatzyPlayer.debugNetwork = false;
+            base.Dispose();
+        }
+
+        static void Taps(int count) { for (int i = 0; i < count; i++) Run("click Logo"); }
+
+        static void StartGame()
+        {
+            Run("click NewGame");
+            Run("click Start");
+            WaitUntil(() => Find<YatzyGame>() != null && Find<YatzyGame>().gameState == YatzyGameState.PlayerSelection, 10);
+        }
+
+        static bool Gray(Color c) { return Mathf.Abs(c.r - 0.5f) < 0.01f && c.a == 1f; }
+
+        [Fact]
+        public void Music_JingleThenMusic_ToggleFlipsMusicIconAndSetting_KeptAfterRestart()
+        {
+            Boot();
+            Wait(3);
+            Assert.Equal(new[] { "jingle", "music" }, AudioSource.PlayedClips.Where(c => c == "jingle" || c == "music"));
+            // The menu's die has spun in; a tap spins it again with one of its sounds.
+            Run("click MenuDie");
+            Assert.Contains(AudioSource.PlayedClips.Last(), new[] { "spin1", "spin2" });
+            MusicPlayer player = Find<MusicPlayer>();
+            Run("click Music");
+            Assert.False(player.audioSource.isPlaying);
+            Assert.Equal(0, PlayerPrefs.GetInt("isMusicEnabled"));
+            Assert.Equal("MusicOff", Find<ToogleMusicButton>().imageComponent.sprite.name);
+
+            Engine.Reset();
+            Boot();
+            Wait(4);
+            Assert.DoesNotContain("music", AudioSource.PlayedClips);
+            Assert.DoesNotContain("jingle", AudioSource.PlayedClips);
+            Assert.Equal("MusicOff", Find<ToogleMusicButton>().imageComponent.sprite.name);
+            Run("click Music");
+            Assert.True(Find<MusicPlayer>().audioSource.isPlaying);
+            Assert.Equal(1, PlayerPrefs.GetInt("isMusicEnabled"));
+            Assert.Empty(errors);
+        }
+
+        [Theory]
+        [InlineData(0, YatzyGraphicsQualityLevel.Fastest)]
+        [InlineData(1, YatzyGraphicsQualityLevel.Good)]
+        public void Quality_DropdownAppliesAndSavesTheLevel_AppliedAgainAtNextStart(int option, YatzyGraphicsQualityLevel level)
+        {
+            Boot();
+            Assert.Equal((int)YatzyGraphicsQualityLevel.Fantastic, QualitySettings.GetQualityLevel());
+            Run("select Quality " + option);
+            Assert.Equal((int)level, QualitySettings.GetQualityLevel());
+            Assert.Equal((int)level, PlayerPrefs.GetInt("YatzyGraphicsQualityLevel"));
+
+            Engine.Reset();
+            Boot();
+            Assert.Equal((int)level, QualitySettings.GetQualityLevel());
+            Assert.Equal(option, Find<YatzyGraphicsQuality>().dropdown.value);
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void DebugTaps_TenQuickOnesTurnDebugModeOn_TwentyClearTheSavedData()
+        {
+            Boot();
+            Wait(1);
+            Taps(5);
+            Wait(1);
+            // A slow tap starts the count again, so only the last five of these count.
+            Taps(6);
+            Assert.True(DebugEnabled.instance == null);
+            Taps(5);
+            Assert.True(DebugEnabled.instance != null);
+            Assert.True(PhotonYatzyPlayer.debugNetwork);
+            Assert.True(SocialLogin.FakeLogin());
+
+            PlayerPrefs.SetInt("Probe", 1);
+            Taps(10);
+            Assert.False(PlayerPrefs.HasKey("Probe"));
+            Assert.Equal("{}", File.ReadAllText(Path.Combine(dataDir, "PlayerPrefs.json")).Trim());
+
+            // The setup screen offers the Debug rules, and the game screen shows the debug line.
+            Run("click NewGame");
+            Assert.Equal("Debug", Host.Find("RulesUS(Clone)").GetComponentInChildren<Text>().text);
+            Run("click RulesUS(Clone)");
+            Run("click Start");
+            WaitUntil(() => Find<YatzyGame>() != null && Find<YatzyGame>().gameState == YatzyGameState.PlayerSelection, 10);
+            Assert.Equal(YatzyGameRules.DebugGame, Find<YatzyGame>().rules);
+            Assert.Contains("DebugInfo: P 0 Dice 1 Round 0", Run("show"));
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void MLog_KeepsEntriesPerCategory_ViewerListsTheChosenCategory()
+        {
+            Boot();
+            Wait(1);
+            Taps(11);
+            StartGame();
+            Run("click Log");
+            Run("click LogAddTest");
+            Run("click LogRefresh");
+            Run("select LogCategories " + MLog.log.categories.IndexOf("Test2"));
+            MLogViewer viewer = Find<MLogViewer>();
+            Transform grid = viewer.gridLayoutGroup.transform;
+            // Three entries of id, frame, time and two values.
+            Assert.Equal(15, grid.childCount);
+            Assert.Equal(5, viewer.gridLayoutGroup.constraintCount);
+            string[] texts = Enumerable.Range(0, 15).Select(i => grid.GetChild(i).GetComponent<Text>().text).ToArray();
+            Assert.Equal(new[] { "123", "Hello2", "456", "World2", "789", "World2" }, new[] { texts[3], texts[4], texts[8], texts[9], texts[13], texts[14] });
+
+            // Ids count every entry; each category keeps its last ten.
+            int before = MLog.log.logCount;
+            for (int i = 0; i < 12; i++) MLog.Log("Cap", i);
+            List<MLogEntry> cap = MLog.log.GetLogEntries("Cap");
+            Assert.Equal(Enumerable.Range(2, 10).Select(i => i.ToString()), cap.Select(e => e.values[0]));
+            Assert.Equal(before + 2, cap[0].id);
+            Assert.Equal(before + 12, MLog.log.logCount);
+            Assert.Equal(3, MLog.log.GetLogEntries("Test2").Count);
+            Assert.Single(MLog.log.categories, "Cap");
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void DebugOnline_RequestedLogIsSavedPerPlayerUnderTheExportPath_TurnTimeIsAQuarter()
+        {
+            Boot();
+            Wait(1);
+            Taps(11);
+            Run("click NewGame");
+            Run("click Online");
+            Run("click Start");
+            WaitUntil(() => Find<PhotonYatzyPlayer>() != null, 20);
+            MLog.Log("Report", 7, "x");
+            Run("click RequestLogs");
+            string text = File.ReadAllText(Path.Combine(dataDir, "0_" + MLog.log.exportPath));
+            Assert.Contains(MLog.log.GetLogEntries("Report")[0].ToString(), text);
+
+            // The turn's countdown runs 5 s instead of 20.
+            Find<PhotonYatzyPlayer>().NotifyStartGame(1);
+            WaitUntil(() => Find<YatzyGame>().gameState == YatzyGameState.PlayerSelection, 10);
+            Wait(2.5f);
+            PlayerListObject row = Find<YatzyGUIController>().playerList.GetPlayerListObject(new PlayerID(PhotonNetwork.player.ID));
+            Assert.Equal(0.5f, row.countDownTimer.image.fillAmount, 1);
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void ScoreTable_GridLinesAtTheCellRows_HighlightOnRowsThatScore()
+        {
+            Boot();
+            StartGame();
+            ScoreTableBackground background = Find<ScoreTableBackground>();
+            Texture2D texture = background.image.sprite.texture;
+            Assert.Equal(new[] { 800, 1080 }, new[] { texture.width, texture.height });
+            float scale = background.GetScaleFactor();
+            for (int i = 0; i <= background.rows; i++)
+            {
+                int top = Mathf.RoundToInt(background.GetCellRect(i).y * scale);
+                Assert.True(Gray(texture.GetPixel(100, top - 1)), "line under cell row " + i);
+                Assert.False(Gray(texture.GetPixel(100, top)), "cell row " + i);
+            }
+
+            Wait(0.5f);
+            foreach (ScoreCell cell in Find<YatzyScoreTable>().scoreColumns[0].scores.Where(c => c != null && !c.disableSelectionHighlight))
+            {
+                Image image = cell.imageHighlight.GetComponent<Image>();
+                Assert.Equal(cell.virtualScore > 0, image.enabled);
+                if (image.enabled) Assert.Equal(0.6f, image.color.a, 2);
+            }
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void NinePatch_TopBandTakesTheSourceTopBandsHeight()
+        {
+            var source = new Texture2D(8, 8);
+            for (int y = 0; y < 8; y++)
+                for (int x = 0; x < 8; x++) source.SetPixel(x, y, new Color(x / 8f, y / 8f, 0, 1));
+            var dest = new Texture2D(20, 20);
+            new TexturePainter(dest).DrawPatch9Texture(source, new Rect(0, 0, 8, 8), new Rect(0, 0, 20, 20), new Vector2(2, 6), new Vector2(2, 5));
+            Assert.All(dest.GetPixels(), c => Assert.Equal(1f, c.a));
+            Assert.Equal(source.GetPixel(1, 7), dest.GetPixel(1, 19));
+        }
+
+        [Fact]
+        public void HeldDie_OutlineClosesOverTheSilhouette_GlowAndSounds()
+        {
+            Boot();
+            StartGame();
+            DiceVisual die = Find<YatzyGUIController>().dice[0];
+            die.OnMouseDown();
+            Frames(1);
+            Mesh outline = die.outline.GetComponent<MeshFilter>().sharedMesh;
+            // One quad per silhouette edge: a cube seen from above shows at least four.
+            Assert.True(outline.vertices.Length >= 16 && outline.vertices.Length % 4 == 0, "outline vertices " + outline.vertices.Length);
+            Assert.True(die.outline.GetComponent<MeshRenderer>().enabled);
+            Assert.True(die.glowScript.enabled && die.glowScript.aLight.enabled);
+            Assert.Equal("hold", AudioSource.PlayedClips.Last());
+
+            // Four dice rolled play the three-and-four sound.
+            Run("click Throw");
+            Assert.Equal("roll3and4", AudioSource.PlayedClips.Last());
+            WaitUntil(() => Find<YatzyGame>().gameState == YatzyGameState.PlayerSelection, 5);
+            die.OnMouseDown();
+            Assert.False(die.outline.GetComponent<MeshRenderer>().enabled);
+            Assert.Equal("release", AudioSource.PlayedClips.Last());
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void OutlinePath_ClosesOverTheCubesSilhouette()
+        {
+            // Corners (x, y, z) at index 4x + 2y + z; seen along the diagonal the silhouette is the hexagon
+            // 4-6-2-3-1-5, given here shuffled and in mixed directions.
+            var corners = Enumerable.Range(0, 8).Select(i => new Vector3(i >> 2, (i >> 1) & 1, i & 1)).ToArray();
+            var segments = new List<int> { 2, 6, 1, 3, 4, 6, 5, 1, 2, 3, 4, 5 };
+            List<int> path = ShortestPathLineSegments.FindShortestPath(segments, corners);
+            Assert.Equal(12, path.Count);
+            for (int i = 2; i < path.Count; i += 2) Assert.Equal(path[i - 1], path[i]);
+            Assert.Equal(path[0], path[path.Count - 1]);
+            var edges = new HashSet<(int, int)>();
+            for (int i = 0; i < path.Count; i += 2) edges.Add((Mathf.Min(path[i], path[i + 1]), Mathf.Max(path[i], path[i + 1])));
+            Assert.Equal(6, edges.Count);
+        }
+
+        [Fact]
+        public void MoreGames_LogsItsEvent_OpensStoreLinks_DropsEntriesWithoutId_PassesDrags()
+        {
+            Boot();
+            var log = new List<string>();
+            System.Action<LogType, string> inner = Debug.handler;
+            Debug.handler = (type, text) => { log.Add(text); inner(type, text); };
+            Run("click MoreGames");
+            Assert.Contains("[analytics] firebase more_games_menu", log);
+            Assert.Null(Host.Find("Mahjong"));
+            Run("click SudokuIcon");
+            Assert.Contains("[device] open URL http://play.google.com/store/apps/details?id=com.example.sudoku", log);
+
+            var entry = Host.Find("SolitaireIcon").GetComponent<OtherGamesScript>();
+            var drag = new PointerEventData { delta = new Vector2(0, 400) };
+            entry.OnBeginDrag(drag);
+            entry.OnDrag(drag);
+            entry.OnEndDrag(drag);
+            Assert.Equal(Find<ScrollRect>().gameObject, drag.pointerDrag);
+            Assert.Equal(0.5f, Find<ScrollRect>().verticalNormalizedPosition, 3);
+
+            Run("click Back");
+            WaitUntil(() => Host.Find("NewGame") != null, 2);
+            Assert.Empty(errors);
+        }
+    }
+}
