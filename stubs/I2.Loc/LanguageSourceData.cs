@@ -1,5 +1,4 @@
 // Stand-in for I2.Loc.LanguageSourceData (I2 Localization): the term table read from I2Languages.csv (header "Key,English,Swedish,...", then one row per term).
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;

@@ -10,8 +10,6 @@ namespace UnityEngine.Events
         // Plain list of delegates, so Instantiate's deep copy re-binds listeners on cloned components.
         protected List<Delegate> listeners = new List<Delegate>();
 
-        public void RemoveAllListeners() { listeners.Clear(); }
-
         protected void Add(Delegate d) { if (d != null) listeners.Add(d); }
         protected void Remove(Delegate d) { listeners.Remove(d); }
         // A copy, so listeners that add or remove listeners while running don't disturb this call.
@@ -38,7 +36,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
         public void Invoke(T0 arg0, T1 arg1) { foreach (var d in Snapshot()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
     }
 
@@ -46,7 +43,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1, T2> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { Remove(call); }
         public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (var d in Snapshot()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
     }
 }

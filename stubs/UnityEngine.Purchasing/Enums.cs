@@ -1,7 +1,7 @@
 // Stand-in for Unity IAP's enums (ProductType, PurchaseFailureReason, InitializationFailureReason, PurchaseProcessingResult).
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { NonConsumable }
 
     public enum PurchaseFailureReason
     {
@@ -9,7 +9,7 @@ namespace UnityEngine.Purchasing
         UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
     }
 
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum InitializationFailureReason { }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 }

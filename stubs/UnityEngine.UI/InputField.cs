@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.InputField (Unity UI): text with onValueChanged, keyboard focus, caret, onEndEdit when the focus goes.
+// Stand-in for UnityEngine.UI.InputField (Unity UI): text, keyboard focus, caret, onEndEdit when the focus goes.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -8,30 +8,22 @@ namespace UnityEngine.UI
     public class InputField : Selectable, IPointerClickHandler
     {
         [Serializable]
-        public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable]
         public class SubmitEvent : UnityEvent<string> { }
 
         string m_Text = string.Empty;
         int m_CaretPosition;
         bool m_Focused;
-        OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         SubmitEvent m_OnEndEdit = new SubmitEvent();
 
-        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
 
-        // Setting a different text fires onValueChanged, as in Unity.
         public string text
         {
             get { return m_Text; }
             set
             {
-                string v = value ?? string.Empty;
-                if (v == m_Text) return;
-                m_Text = v;
-                if (m_CaretPosition > v.Length) m_CaretPosition = v.Length;
-                m_OnValueChanged.Invoke(m_Text);
+                m_Text = value ?? string.Empty;
+                if (m_CaretPosition > m_Text.Length) m_CaretPosition = m_Text.Length;
             }
         }
 

@@ -1,7 +1,6 @@
 // Stand-in for Unity's Instantiate: deep-clones a GameObject tree, copying each component's
 // serialized fields (all fields of stand-in components) with references inside the tree pointed at the clones.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

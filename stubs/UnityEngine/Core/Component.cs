@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: lifecycle, coroutines, Invoke.
-using System;
 using System.Collections;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -15,13 +13,7 @@ namespace UnityEngine
 
         public override string name { get { return gameObjectValue.name; } set { gameObjectValue.name = value; } }
 
-        public string tag { get { return gameObjectValue.tag; } set { gameObjectValue.tag = value; } }
-
-        public bool CompareTag(string t) { return gameObjectValue.tag == t; }
-
         public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
-
-        public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
 
         public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
 
@@ -81,17 +73,9 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(c => c == routine); }
 
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.routine == routine); }
-
         public void StopAllCoroutines() { Engine.StopCoroutines(c => c.owner == this); }
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time }); }
-
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
-
-        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == this && i.method == methodName); }
     }
 
     public class YieldInstruction { }
@@ -118,6 +102,5 @@ namespace UnityEngine
     {
         internal bool doneValue;
         public virtual bool isDone { get { return doneValue; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 }

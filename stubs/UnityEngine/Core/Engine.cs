@@ -64,7 +64,7 @@ namespace UnityEngine
             ActiveSceneName = null;
             Time.Reset();
             AudioSource.ResetStandIn(); Screen.ResetStandIn(); QualitySettings.ResetStandIn(); Input.ResetStandIn();
-            RenderTexture.ResetStandIn(); Shader.ResetStandIn(); Social.ResetStandIn(); RemoteSettings.ResetStandIn();
+            RenderTexture.ResetStandIn(); Social.ResetStandIn(); RemoteSettings.ResetStandIn();
             Advertisements.Advertisement.ResetStandIn(); Purchasing.StandInStore.ResetStandIn(); I2.Loc.LocalizationManager.ResetStandIn();
             global::UniClipboard.ResetStandIn(); PhotonNetwork.ResetStandIn();
         }

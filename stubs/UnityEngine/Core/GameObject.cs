@@ -32,8 +32,6 @@ namespace UnityEngine
 
         public Transform transform { get { return (Transform)components[0]; } }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeSelf { get { return activeSelfValue; } }
 
         public bool activeInHierarchy
@@ -45,8 +43,6 @@ namespace UnityEngine
                 return p == null ? !isAsset : p.gameObject.activeInHierarchy;
             }
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -119,11 +115,6 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.AllSceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-        }
-
-        public static GameObject Find(string name)
-        {
-            return Engine.AllSceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
 
         internal void DestroyTree()

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Object: identity, destroyed-equals-null, Destroy, Instantiate (deep clone), Find.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -13,8 +12,6 @@ namespace UnityEngine
         string objectName;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-
-        public int GetInstanceID() { return instanceId; }
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
@@ -62,11 +59,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Instantiate(original, parent, false, null, null); }
 
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Instantiate(original, null, true, position, rotation);
@@ -75,11 +67,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             return (T)Cloner.Instantiate(original, parent, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, true, position, rotation);
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }

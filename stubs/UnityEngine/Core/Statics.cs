@@ -37,7 +37,6 @@ namespace UnityEngine
         public static bool isDebugBuild { get { return false; } }
 
         public static void Log(object message) { handler(LogType.Log, Convert.ToString(message)); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message, Object context = null) { handler(LogType.Warning, Convert.ToString(message)); }
         public static void LogError(object message, Object context = null) { handler(LogType.Error, Convert.ToString(message)); }
         public static void LogException(Exception e) { handler(LogType.Exception, e.ToString()); }
@@ -45,9 +44,9 @@ namespace UnityEngine
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
     }
 
-    public enum RuntimePlatform { WindowsEditor, LinuxPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { Android }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {

@@ -81,8 +81,6 @@ namespace UnityEngine
 
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up); }
 
-        public void LookAt(Transform target) { LookAt(target.position); }
-
         internal void BecomeRect(GameObject go)
         {
             var r = new RectTransform { gameObjectValue = go, localPosition = localPosition, localRotation = localRotation, localScale = localScale };

@@ -19,13 +19,7 @@ namespace UnityEngine
     {
         Keyframe[] k;
 
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])k.Clone(); }
-            set { k = (Keyframe[])(value ?? new Keyframe[0]).Clone(); Array.Sort(k, (p, q) => p.time.CompareTo(q.time)); }
-        }
+        public AnimationCurve(params Keyframe[] keys) { k = (Keyframe[])(keys ?? new Keyframe[0]).Clone(); Array.Sort(k, (p, q) => p.time.CompareTo(q.time)); }
 
         public float Evaluate(float time)
         {

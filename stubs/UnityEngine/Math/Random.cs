@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Random: the engine's global random generator (System.Random underneath).
-using System;
-
 namespace UnityEngine
 {
     public static class Random

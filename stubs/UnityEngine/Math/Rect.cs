@@ -17,8 +17,6 @@ namespace UnityEngine
         public float xMax => Math.Max(x, x + width);
         public float yMax => Math.Max(y, y + height);
 
-        public static bool operator ==(Rect p, Rect q) => p.Equals(q);
-        public static bool operator !=(Rect p, Rect q) => !p.Equals(q);
         public bool Equals(Rect o) => x.Equals(o.x) && y.Equals(o.y) && width.Equals(o.width) && height.Equals(o.height);
         public override bool Equals(object o) => o is Rect r && Equals(r);
         public override int GetHashCode() => HashCode.Combine(x, y, width, height);

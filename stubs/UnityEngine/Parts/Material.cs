@@ -1,24 +1,20 @@
-// Stand-in for UnityEngine.Material (Unity rendering): a shader plus named colour and int properties kept for the code to read back.
+// Stand-in for UnityEngine.Material (Unity rendering): named colour properties kept for the code to read back.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Material : Object
     {
-        Shader shader;
         Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        Dictionary<string, int> ints = new Dictionary<string, int>();
         // The renderer that made this material as its own instance (see Renderer.material).
         internal Renderer instanceOwner;
 
-        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
+        public Material(Shader shader) { name = shader != null ? shader.name : ""; }
 
         internal Material(Material source)
         {
-            shader = source.shader;
             name = source.name;
             colors = new Dictionary<string, Color>(source.colors);
-            ints = new Dictionary<string, int>(source.ints);
         }
 
         public Color color
@@ -30,13 +26,12 @@ namespace UnityEngine
         // An unset property reads as (0,0,0,0).
         public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : new Color(0, 0, 0, 0);
         public void SetColor(string name, Color value) { colors[name] = value; }
-        public void SetInt(string name, int value) { ints[name] = value; }
+        public void SetInt(string name, int value) { }
     }
 
     public class Shader : Object
     {
         static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
-        static readonly Dictionary<int, object> globals = new Dictionary<int, object>();
 
         Shader() { }
 
@@ -52,9 +47,7 @@ namespace UnityEngine
             }
         }
 
-        public static void SetGlobalMatrix(int nameID, Matrix4x4 value) { lock (ids) globals[nameID] = value; }
-        public static void SetGlobalVector(int nameID, Vector4 value) { lock (ids) globals[nameID] = value; }
-
-        public static void ResetStandIn() { lock (ids) globals.Clear(); }
+        public static void SetGlobalMatrix(int nameID, Matrix4x4 value) { }
+        public static void SetGlobalVector(int nameID, Vector4 value) { }
     }
 }

@@ -1,14 +1,13 @@
-// Stand-in for UnityEngine.ParticleSystem (Unity effects): play state, start colour and time; emitting is logged, nothing is simulated.
+// Stand-in for UnityEngine.ParticleSystem (Unity effects): start colour and time; emitting is logged, nothing is simulated.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
         public Color startColor { get; set; } = new Color(1, 1, 1, 1);
         public float time { get; set; }
-        public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
         public void Clear() { }
 
         public void Emit(int count)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Renderer, MeshRenderer, SpriteRenderer and LineRenderer (Unity rendering): materials, sprite, line points, bounds and the enabled flag.
+// Stand-in for UnityEngine.Renderer, MeshRenderer, SpriteRenderer and LineRenderer (Unity rendering): materials, sprite, bounds and the enabled flag.
 using UnityEngine.Rendering;
 
 namespace UnityEngine
@@ -62,17 +62,10 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        Vector3[] positions = new Vector3[0];
-        float startWidth, endWidth;
+        public void SetWidth(float start, float end) { }
 
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        public void SetVertexCount(int count) { }
 
-        public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
-
-        // Sets the first points; a longer array than the vertex count is cut, as Unity does.
-        public void SetPositions(Vector3[] newPositions)
-        {
-            for (int i = 0; i < positions.Length && i < newPositions.Length; i++) positions[i] = newPositions[i];
-        }
+        public void SetPositions(Vector3[] newPositions) { }
     }
 }

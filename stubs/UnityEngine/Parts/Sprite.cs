@@ -8,7 +8,6 @@ namespace UnityEngine
         Sprite() { }
 
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
@@ -18,7 +17,7 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType)
         {
             if (texture == null) throw new System.ArgumentNullException(nameof(texture));
-            return new Sprite { texture = texture, rect = rect };
+            return new Sprite { texture = texture };
         }
     }
 }

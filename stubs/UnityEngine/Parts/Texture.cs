@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum FilterMode { Point = 0, Bilinear = 1 }
 
     public class Texture : Object
     {
@@ -11,7 +11,6 @@ namespace UnityEngine
         // Row by row from the bottom-left pixel, as Unity's GetPixels orders them.
         internal Color[] pixels;
 
-        protected Texture() { pixels = new Color[0]; }
         internal Texture(int width, int height)
         {
             if (width < 0 || height < 0) throw new ArgumentException("Texture size must not be negative");

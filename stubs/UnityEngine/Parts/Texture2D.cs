@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
 
     public class Texture2D : Texture
     {
