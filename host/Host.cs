@@ -63,7 +63,10 @@ namespace YatzyHost
                 case "click": Act(parts, 2, output, go => Click(go, output)); break;
                 case "type": Act(parts, 2, output, go => Type(go, parts.Length > 2 ? parts[2] : "", output)); break;
                 case "select": Act(parts, 3, output, go => Select(go, parts[2], output)); break;
-                case "wait": Wait(float.Parse(parts.Length > 1 ? parts[1] : "1", CultureInfo.InvariantCulture)); break;
+                case "wait":
+                    if (float.TryParse(parts.Length > 1 ? parts[1] : "1", NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Wait(seconds);
+                    else output.WriteLine("usage: wait SECONDS");
+                    break;
                 case "pause": Engine.Broadcast("OnApplicationPause", true); break;
                 case "resume": Engine.Broadcast("OnApplicationPause", false); break;
                 case "quit": return false;
@@ -109,7 +112,8 @@ namespace YatzyHost
         {
             Dropdown dropdown = go.GetComponent<Dropdown>();
             if (dropdown == null) output.WriteLine("no dropdown: " + go.name);
-            else dropdown.value = int.Parse(value, CultureInfo.InvariantCulture);
+            else if (!int.TryParse(value, out int index)) output.WriteLine("usage: select NAME NUMBER");
+            else dropdown.value = index;
         }
 
         /// <summary>Prints each active text, input field and button by its path, then the dice faces.</summary>
@@ -128,7 +132,12 @@ namespace YatzyHost
                     output.WriteLine(path + ": " + text.text);
             }
             YatzyGame game = UnityEngine.Object.FindObjectOfType<YatzyGame>();
-            if (game != null) output.WriteLine("dice: " + string.Join(" ", game.GetDiceFaces().Select(d => (int)d)));
+            if (game == null) return;
+            // Held dice are marked with *; die N is clicked as "Dice N/Die".
+            var visuals = UnityEngine.Object.FindObjectOfType<YatzyGUIController>()?.dice;
+            output.WriteLine("dice: " + string.Join(" ", game.GetDiceFaces().Select((d, i) =>
+                (int)d + (visuals != null && i < visuals.Count && visuals[i] != null && visuals[i].Selected ? "*" : ""))));
+            output.WriteLine("turn: player " + (game.currentPlayerTurn + 1) + ", throws " + game.diceThrown + ", " + game.gameState);
         }
 
         static string Label(GameObject go)

@@ -157,7 +157,11 @@ namespace YatzyHost
             copyButton.onClick.AddListener(setup.DoCopy);
             foreach (Button b in new[] { messageOk, copyClose, rulesOk }) b.onClick.AddListener(setup.HideRules);
             start.onClick.AddListener(setup.StartGame);
-            back.onClick.AddListener(setup.Back);
+            // Matchmaking is loaded, not pushed, after sign-in: its Back loads the main menu.
+            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Matchmaking")
+                back.onClick.AddListener(() => Object.FindObjectOfType<YatzySceneLoader>().LoadScene("MainMenu"));
+            else
+                back.onClick.AddListener(setup.Back);
         }
     }
 }
