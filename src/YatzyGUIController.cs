@@ -535,6 +535,7 @@ public class YatzyGUIController : MonoBehaviour {
 	{
 		if (game.gameState == YatzyGameState.NetworkLobby)
 		{
+			voteToStart.SetActive(false);
 		}
 	}
 
@@ -883,6 +884,7 @@ public class YatzyGUIController : MonoBehaviour {
 
 	void OnPlayerAction(YatzyGame yatzyGame, YatzyPadRows row, bool isLocalPlayer)
 	{
+		int bonusBefore = scoreTable.GetBonusScore(yatzyGame.currentPlayerTurn);
 		int score = scoreTable.SetScore(yatzyGame.currentPlayerTurn, row, isLocalPlayer);
 		if (isLocalPlayer)
 		{
@@ -937,7 +939,13 @@ public class YatzyGUIController : MonoBehaviour {
 			d.Reset();
 		}
 
-		if (score > 0)
+		if (score > 0 && row == YatzyPadRows.PAD_YATZY)
+			audioManager.yatzy.Play();
+		else if (score > 0 && bonusBefore == 0 && scoreTable.GetBonusScore(yatzyGame.currentPlayerTurn) > 0)
+			audioManager.bonus.Play();
+		else if (score > 0 && score == yatzyGame.GetMaxInsertScoreAtRow((int)row))
+			audioManager.max.Play();
+		else if (score > 0)
 			audioManager.cross.Play();
 	}
 

@@ -224,6 +224,32 @@ namespace YatzyTests
         }
 
         [Fact]
+        public void ScoredRows_PlayYatzyThenBonusThenMaxElseCross_ZeroIsSilent()
+        {
+            Boot();
+            PlayerPrefs.SetInt("YatzyGameConfig.numberOfPlayers", 1);
+            StartGame();
+            YatzyGame game = Find<YatzyGame>();
+            System.Func<string, YatzyPadRows, string> score = (faces, row) =>
+            {
+                WaitUntil(() => game.gameState == YatzyGameState.PlayerSelection && game.diceThrown < 3, 5);
+                Assert.True(game.BeginRollDice(faces.Select(f => (DiceValue)(f - '0')).ToArray(), game.currentPlayerTurn));
+                WaitUntil(() => game.gameState == YatzyGameState.PlayerSelection, 5);
+                int played = AudioSource.PlayedClips.Count;
+                Find<YatzyGUIController>().scoreTable.rowButtons.First(b => b.row == row).Click();
+                Find<YatzyGUIController>().scoreTable.rowButtons.First(b => b.row == row).Click();
+                return string.Join(" ", AudioSource.PlayedClips.Skip(played).Where(c => new[] { "yatzy", "bonus", "max", "cross" }.Contains(c)));
+            };
+            Assert.Equal("max", score("66666", YatzyPadRows.PAD_SIXS));
+            Assert.Equal("yatzy", score("66666", YatzyPadRows.PAD_YATZY));
+            Assert.Equal("cross", score("55551", YatzyPadRows.PAD_FIVES));
+            Assert.Equal("bonus", score("44441", YatzyPadRows.PAD_FOURS));
+            Assert.Equal("", score("22222", YatzyPadRows.PAD_ONES));
+            Assert.Equal("cross", score("33332", YatzyPadRows.PAD_THREES));
+            Assert.Empty(errors);
+        }
+
+        [Fact]
         public void OutlinePath_ClosesOverTheCubesSilhouette()
         {
             // Corners (x, y, z) at index 4x + 2y + z; seen along the diagonal the silhouette is the hexagon

@@ -170,6 +170,22 @@ namespace YatzyTests
         }
 
         [Fact]
+        public void Vote_button_hides_when_the_others_leave_and_the_lobby_falls_back()
+        {
+            Boot();
+            GoOnline(null);
+            PhotonView view;
+            PhotonPlayer bob = Join("Bob", out view), carol = Join("Carol", out view);
+            Assert.Contains("VoteToStart [button]", Run("show"));
+            PhotonNetwork.StandInRemoveRemotePlayer(carol);
+            PhotonNetwork.StandInRemoveRemotePlayer(bob);
+            Wait(2);
+            Assert.Equal(YatzyGameState.NetworkLobby, Game.gameState);
+            Assert.DoesNotContain("VoteToStart", Run("show"));
+            Assert.Empty(errors);
+        }
+
+        [Fact]
         public void Command_queue_orders_by_frame_sender_message_retries_postponed_drops_failing()
         {
             var queue = new GameObject("queue").AddComponent<PhotonCommandQueue>();
