@@ -5,7 +5,7 @@ public class ApplicationRestartHandler : MonoBehaviour
 
     private bool wasUsingNetwork;
     private bool wasShowingAd;
-    private float backgroundStart;
+    private System.DateTime backgroundStart;
 
 
     void Start()
@@ -30,15 +30,15 @@ public class ApplicationRestartHandler : MonoBehaviour
             {
                 PhotonNetwork.Disconnect();
             }
-            backgroundStart = Time.time;
+            backgroundStart = System.DateTime.UtcNow;
         }
         // Coming back from background
         else
         {
             YatzyGUIController guiController = FindObjectOfType<YatzyGUIController>();
-            // Time.time is used for the elapsed time, which assumes it keeps advancing across the
-            // pause.
-            float timeInBackground = Time.time - backgroundStart;
+            // The wall clock is used for the elapsed time, since the game clock stands still while
+            // the app is in the background.
+            float timeInBackground = (float)(System.DateTime.UtcNow - backgroundStart).TotalSeconds;
 
             if (wasUsingNetwork && SocialLogin.GetSocialLogin().loginSuccesful)
             {

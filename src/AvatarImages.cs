@@ -32,10 +32,10 @@ public class AvatarImages : MonoBehaviour {
   }
 
   private void Load(string userid, System.Action<Sprite> onSpriteLoaded) {
-    // userid is used as a Resources path. A missing asset returns null, and the width access then
-    // throws.
+    // userid is used as a Resources path. A missing asset returns null, which is handed on as a
+    // null sprite.
     Texture2D texture2D = Resources.Load<Texture2D>(userid);
-    Sprite s = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
+    Sprite s = texture2D == null ? null : Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
     this.cache[userid] = s;
     onSpriteLoaded.Invoke(s);
   }

@@ -78,7 +78,7 @@ public class PlayerListObject : MonoBehaviour
     {
         AvatarImages ai = FindObjectOfType<AvatarImages>();
         string avatarName;
-        if (playerSpriteId != null)
+        if (!string.IsNullOrEmpty(playerSpriteId))
         {
             // Last digit modulo 3 plus 1 gives 1 to 3, e.g. an id ending in "7" gives
             // "avatar-robot-2".

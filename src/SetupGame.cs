@@ -66,6 +66,8 @@ public class SetupGame : MonoBehaviour
     private void PlayerAuthenticateFailed(SocialLogin sociallogin)
     {
         socialNetworkFail = true;
+        // A failed sign-in ends the pressed start, so a later sign-in does not start the game.
+        startPressed = false;
 
         playerNamesOnline.transform.parent.GetComponentInChildren<YatzyPlayerToggle>().UpdatePlayerName(false);
         startButton.interactable = true;
@@ -144,6 +146,11 @@ public class SetupGame : MonoBehaviour
     }
 
     void RoomTypeChanged() {
+        // Stops a fade still running, so the older one cannot write the alpha last.
+        if (fadeRoomNameCo != null)
+        {
+            StopCoroutine(fadeRoomNameCo);
+        }
         fadeRoomNameCo = StartCoroutine(FadeRoomName(roomTypeButton.selectedIndex == 1));
     }
 

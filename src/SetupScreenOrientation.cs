@@ -37,12 +37,13 @@ public class SetupScreenOrientation : MonoBehaviour
         Screen.autorotateToPortraitUpsideDown = !isTablet;
 
         // The allowed set only limits future rotation, so a current orientation outside it is
-        // forced into the set.
+        // forced into the set, and auto-rotation is then turned back on.
         if (isTablet)
         {
             if (Screen.orientation is ScreenOrientation.Portrait or ScreenOrientation.PortraitUpsideDown)
             {
                 Screen.orientation = ScreenOrientation.LandscapeLeft;
+                Screen.orientation = ScreenOrientation.AutoRotation;
             }
         }
 
@@ -51,6 +52,7 @@ public class SetupScreenOrientation : MonoBehaviour
             if (Screen.orientation is ScreenOrientation.LandscapeLeft or ScreenOrientation.LandscapeRight)
             {
                 Screen.orientation = ScreenOrientation.Portrait;
+                Screen.orientation = ScreenOrientation.AutoRotation;
             }
         }
     }

@@ -29,7 +29,7 @@ public class Tuple<T1, T2>
             return false;
         }
 
-        return Item1.Equals(t.Item1) && Item2.Equals(t.Item2);
+        return Equals(Item1, t.Item1) && Equals(Item2, t.Item2);
     }
 
     public bool Equals(Tuple<T1, T2> p)
@@ -39,13 +39,13 @@ public class Tuple<T1, T2>
             return false;
         }
 
-        return Item1.Equals(p.Item1) && Item2.Equals(p.Item2);
+        return Equals(Item1, p.Item1) && Equals(Item2, p.Item2);
     }
 
     public override int GetHashCode()
     {
-        // XOR is symmetric, so (a, b) and (b, a) share a hash.
-        return Item1.GetHashCode() ^ Item2.GetHashCode();
+        // XOR is symmetric, so (a, b) and (b, a) share a hash. A null item hashes to 0.
+        return (Item1 == null ? 0 : Item1.GetHashCode()) ^ (Item2 == null ? 0 : Item2.GetHashCode());
     }
 
 }

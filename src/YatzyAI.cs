@@ -215,8 +215,8 @@ public class YatzyAI : MonoBehaviour
                 int goodEnoughMinDice = tmpGame.isFiveDiceGame ? 3 : 4;
 
                 // The top six row index is the face value minus one, e.g. a most common face of
-                // Five checks the fives row at index 4.
-                if (tmpGame.IsValidChoice(playerIndex, (YatzyPadRows)((int)highestDiceValueWithMostDice - 1)))
+                // Five checks the fives row at index 4. Only enough such dice make it the top goal.
+                if (tmpGame.IsValidChoice(playerIndex, (YatzyPadRows)((int)highestDiceValueWithMostDice - 1)) && numDicesWithMostDice >= goodEnoughMinDice)
                 {
                     return new GoalDesirabilityWithHold(AIGoal.MANY_OF_ONE_KIND, 0.95f, GetDiceWithValues(highestDiceValueWithMostDice));
                 }
@@ -401,9 +401,9 @@ public class YatzyAI : MonoBehaviour
         {
             DiceValue val = (DiceValue) (i+1);
 
-            // Strict greater-than keeps the lowest face on a tie; if no top six row is open,
+            // Greater-or-equal takes the highest face on a tie; if no top six row is open,
             // highestIndex stays -1 and Invalid-adjacent value 0 is returned.
-            if (values[i] > highestNum && game.IsValidChoice(playerIndex, (YatzyPadRows)((int)val-1)))
+            if (values[i] >= highestNum && game.IsValidChoice(playerIndex, (YatzyPadRows)((int)val-1)))
             {
                 highestNum = values[i];
                 highestIndex = i;
@@ -429,8 +429,8 @@ public class YatzyAI : MonoBehaviour
         {
             DiceValue val = (DiceValue) (i+1);
 
-            // Strict greater-than keeps the lowest face on equal counts, despite the method name.
-            if (values[i] > highestNum && val != except)
+            // Greater-or-equal takes the highest face on equal counts.
+            if (values[i] >= highestNum && val != except)
             {
                 highestNum = values[i];
                 highestIndex = i;

@@ -45,6 +45,9 @@ public class YatzyAchievements : MonoBehaviour {
 			if (socialLogin.loginSuccesful && Social.Active.localUser.authenticated && !runOnce) {
 				runOnce = true;
 				StartCoroutine (OnSocialLoginSucceeded());
+			} else if (!socialLogin.loginSuccesful) {
+				// Logged out, so the next login reports what was queued meanwhile.
+				runOnce = false;
 			}
 		}
 	}

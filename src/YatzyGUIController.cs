@@ -311,9 +311,8 @@ public class YatzyGUIController : MonoBehaviour {
 		playerComponent.userid = userid;
 		game.stateChangeTime = Time.time;
 
-		// Removing at i moves the next item into slot i, so two nulls in a row leave the second
-		// one in the list.
-		for (int i=0;i<players.Count;i++)
+		// Walks backwards, so removing at i shifts no entry that is still to be checked.
+		for (int i=players.Count-1;i>=0;i--)
 		{
 			if (players[i] == null)
 			{

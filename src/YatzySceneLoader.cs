@@ -117,7 +117,8 @@ public class YatzySceneLoader : MonoBehaviour
 
             foreach (YatzySceneDisableOnPushScene o in toEnable)
             {
-                if (o.gameObject == null && o.gameObject.activeInHierarchy)
+                // Objects destroyed while hidden are skipped.
+                if (o == null || o.gameObject == null)
                 {
                     continue;
                 }

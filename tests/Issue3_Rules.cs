@@ -172,5 +172,19 @@ namespace YatzyTests
             Throw(game, 6, 2, 6, 3, 6);
             Assert.Equal(new[] { 0, 2, 4 }, ai.holdAIDice(0).OrderBy(i => i).ToArray());
         }
+
+        [Fact]
+        public void AITakesTheHigherOfTiedFaces_AndOneDieMakesNoTopRowGoal()
+        {
+            YatzyGame game = NewGame(YatzyGameRules.EU, 5);
+            YatzyAI ai = Find<YatzyAI>();
+            Throw(game, 2, 5, 2, 5, 1);
+            Assert.Equal(DiceValue.Five, ai.GetHighestDiceValueWithMostDies());
+            Assert.Equal(DiceValue.Five, ai.GetHighestDiceValueNeededInTopSixWithMostDies(0));
+            // Every face once: the open ones row is no goal for a single die, the straight is.
+            Throw(game, 1, 2, 3, 4, 5);
+            Assert.True(ai.GetGoalDesirabilityAndDiceToHold(0, AIGoal.MANY_OF_ONE_KIND).desirability < 0.95f);
+            Assert.Equal(new[] { 0, 1, 2, 3, 4 }, ai.holdAIDice(0).OrderBy(i => i).ToArray());
+        }
     }
 }

@@ -133,6 +133,19 @@ namespace YatzyTests
         }
 
         [Fact]
+        public void Tablet_held_upright_is_turned_to_landscape_and_keeps_rotating()
+        {
+            var requests = new System.Collections.Generic.List<string>();
+            Debug.handler = (type, text) => { if (text.StartsWith("[screen] orientation")) requests.Add(text.Substring(21)); };
+            Screen.width = 1080;
+            Screen.height = 1920;
+            new GameObject("Main Camera").AddComponent<SetupScreenOrientation>();
+            Frames(1);
+            Assert.Equal(new[] { "AutoRotation", "LandscapeLeft", "AutoRotation" }, requests);
+            Assert.True(Screen.autorotateToLandscapeLeft && Screen.autorotateToLandscapeRight && !Screen.autorotateToPortrait);
+        }
+
+        [Fact]
         public void HighscoreStorage_RanksAndKeepsTwenty_ScreenListsPeopleBestFirst()
         {
             var storage = new HighScoresStorage();
@@ -206,18 +219,20 @@ namespace YatzyTests
         }
 
         [Theory]
-        [InlineData(50f, false, true)]  // longer than 0.8 x PhotonNetwork.BackgroundTimeout (60 s)
-        [InlineData(5f, false, false)]
-        [InlineData(5f, true, true)]    // disconnected while in the background
-        public void ResumingAnOnlineSession_BackToMainMenuAfterLongOrDisconnectedPause(float seconds, bool disconnect, bool toMenu)
+        [InlineData(0.05f, 100, false, true)]  // longer in the background than 0.8 x PhotonNetwork.BackgroundTimeout
+        [InlineData(60f, 0, false, false)]     // 50 s of game frames are no time in the background
+        [InlineData(60f, 0, true, true)]       // disconnected while in the background
+        public void ResumingAnOnlineSession_BackToMainMenuAfterLongOrDisconnectedPause(float timeout, int sleepMs, bool disconnect, bool toMenu)
         {
             Boot();
             PhotonNetwork.ConnectUsingSettings("test");
             WaitUntil(() => PhotonNetwork.connected, 1);
             Find<YatzySceneLoader>().LoadScene("Highscore");
             Frames(2);
+            PhotonNetwork.BackgroundTimeout = timeout;
             Run("pause");
-            Wait(seconds);
+            Wait(50);
+            System.Threading.Thread.Sleep(sleepMs);
             if (disconnect) PhotonNetwork.Disconnect();
             Run("resume");
             Frames(1);

@@ -186,6 +186,17 @@ namespace YatzyTests
         }
 
         [Fact]
+        public void Leaving_the_room_for_the_master_server_starts_no_new_room_search()
+        {
+            Boot();
+            GoOnline(null);
+            PhotonNetwork.LeaveRoom();
+            Frames(3);
+            Assert.True(PhotonNetwork.connected);
+            Assert.Null(PhotonNetwork.room);
+        }
+
+        [Fact]
         public void Command_queue_orders_by_frame_sender_message_retries_postponed_drops_failing()
         {
             var queue = new GameObject("queue").AddComponent<PhotonCommandQueue>();

@@ -231,6 +231,8 @@ namespace Photon
         public override void OnJoinedRoom()
         {
             Debug.Log("#LobbyMan# OnJoinedRoom() called by PUN. Now this client is in a room.");
+            // The asked-for room is reached, so a later return to the master server searches no more.
+            isConnecting = false;
 
             if (playerPrefab == null)
             {

@@ -72,6 +72,7 @@ public static class PhotonNetwork
         Broadcast("OnDisconnectedFromPhoton", new object[0]);
     }
 
+    // Leaves the room (OnLeftRoom), then, back on the master server, calls OnConnectedToMaster on the next frame.
     public static bool LeaveRoom()
     {
         if (room == null)
@@ -81,6 +82,12 @@ public static class PhotonNetwork
         }
         LeaveRoomOnServer();
         Broadcast("OnLeftRoom", new object[0]);
+        int attempt = connectAttempt;
+        Engine.NextFrame(() =>
+        {
+            if (attempt == connectAttempt && connected && room == null)
+                Broadcast("OnConnectedToMaster", new object[0]);
+        });
         return true;
     }
 
