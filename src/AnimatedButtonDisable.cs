@@ -28,12 +28,13 @@ public class AnimatedButtonDisable : MonoBehaviour {
 			buttonInteractable = interactable;
 			button.interactable = false;
 			Color destColor = interactable ? normalTextColor : disabledTextColor;
-			// On an inactive button coroutines cannot run, so colours are set at once, and
-			// interactable stays false.
-			if (!button.IsActive()) {
+			// On an inactive button coroutines cannot run, and with no labels none would, so
+			// colours and interactable are set at once.
+			if (!button.IsActive() || labels.Length == 0) {
 				foreach (Text label in labels) {
 					label.color = destColor;
 				}
+				button.interactable = interactable;
 			} else {
 				foreach (Text label in labels) {
 					StartCoroutine(ChangeTextColor(label, destColor, interactable));

@@ -120,8 +120,11 @@ public class GUIParticles : MonoBehaviour
         // Coroutines cannot start on an inactive object, so the burst is dropped there.
         if (gameObject.activeInHierarchy)
         {
-            // A new burst replaces the stored handle; the older burst keeps running until its own
-            // duration ends.
+            // A new burst replaces the older one, which is stopped.
+            if (burst != null)
+            {
+                StopCoroutine(burst);
+            }
             burst = StartCoroutine(DoEmitBurst(duration, pos));
         }
     }

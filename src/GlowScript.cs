@@ -31,16 +31,21 @@ public class GlowScript : MonoBehaviour
         }
     }
 
+    // The light is found before OnEnable, which runs ahead of Start.
+    void Awake()
+    {
+		if (aLight == null)
+		{
+			aLight = GetComponent<Light>();
+		}
+    }
+
     void Start()
     {
         meshRenderer = GetComponent<MeshRenderer>();
         // A random phase keeps several glows from pulsing in step.
         randomOffset = UnityEngine.Random.Range(0, 10.0f);
         initialColor = meshRenderer.material.color;
-		if (aLight == null)
-		{
-			aLight = GetComponent<Light>();
-		}
     }
 
     IEnumerator FlashOfLight()

@@ -31,6 +31,12 @@ public class HighlightSquare : MonoBehaviour
 
     private void RebuildTextureAndSprite(int width, int height)
     {
+        // The old texture and sprite are freed before new ones are made.
+        if (tex != null)
+        {
+            Destroy(sprite);
+            Destroy(tex);
+        }
         tex = new Texture2D(width, height, TextureFormat.RGBA32, false);
         tex.name = "HighlightSquare";
         for (int i = 0; i < width; i++)

@@ -76,8 +76,11 @@ public class ImageHighlight : MonoBehaviour
         if (oldState != ImageHighlightType.Highlight && state == ImageHighlightType.Highlight)
             currentHighlightAlpha = 0;
 
-        // An earlier fade is not stopped, so overlapping fades can both write the alpha until each
-        // ends.
+        // An earlier fade is stopped, so only the newest one writes the alpha.
+        if (alphaCoroutine != null)
+        {
+            StopCoroutine(alphaCoroutine);
+        }
         alphaCoroutine = StartCoroutine(UpdateHighlightAlpha(targetValue));
     }
 
@@ -134,6 +137,13 @@ public class ImageHighlight : MonoBehaviour
 
             // Jumps to the target so a disabled highlight never stays stuck mid-fade.
             currentHighlightAlpha = currentHighlightAlphaTarget;
+            UpdateAlpha();
+        }
+        // A pulse stops with the object too, so its alpha is cleared.
+        if (pulseCoroutine != null)
+        {
+            pulseCoroutine = null;
+            pulseAlpha = 0;
             UpdateAlpha();
         }
     }

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shrinks the logo linearly on narrow screens below aspect ah, keeping the scale of wider ones
-/// unchanged.
+/// Shrinks the logo linearly on narrow screens below aspect ah; wider ones get defaultScale.
 /// </summary>
 public class LogoAspectAdjuster : MonoBehaviour
 {
@@ -31,6 +30,10 @@ public class LogoAspectAdjuster : MonoBehaviour
             float a = (sh - sl) / (ah - al);
             float size = a * aspect + (sh - a * ah);
             transform.localScale = Vector3.one * size;
+        }
+        else
+        {
+            transform.localScale = Vector3.one * defaultScale;
         }
     }
 }

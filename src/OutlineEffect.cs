@@ -339,8 +339,8 @@ public class OutlineEffect : MonoBehaviour
             }
 
             // Closing reuses the first quad's corners 0 and 3, which assumes the path ends where
-            // it began.
-            if (i == outlineIndices.Count - 2)
+            // it began. A single segment has no first quad to close on.
+            if (i > 0 && i == outlineIndices.Count - 2)
             {
                 // Repair joint between end of strip and beginning of strip
                 destVertices.Add(destVertices[0]);

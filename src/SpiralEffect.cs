@@ -37,7 +37,8 @@ public class SpiralEffect : MonoBehaviour
 
         float degreesInRads = Mathf.PI / 180 * degrees;
         float segmentSizeInRads = degreesInRads / segments;
-        float elevationSegmenet = elevationPr360 * (degreesInRads / Mathf.PI * 2);
+        // The rise per point: elevationPr360 for each full turn, shared by the segments.
+        float elevationSegmenet = elevationPr360 * (degreesInRads / (Mathf.PI * 2)) / segments;
 
         // Create my positions list
         List<Vector3> linePositions = new List<Vector3>();

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Tints this Image by whether associatedButton is the selected one in toggleButtonImage. Awake
-/// applies the current state at once.
+/// Tints this Image by whether associatedButton is the selected one in toggleButtonImage. Start
+/// applies the current state at once, after the row's Awake has found its buttons.
 /// </summary>
 [RequireComponent(typeof(Image))]
 public class ToogleButtonChangeSpriteColor : MonoBehaviour {
@@ -14,7 +14,7 @@ public class ToogleButtonChangeSpriteColor : MonoBehaviour {
     public Color deSelectedColor;
     private Image image;
 
-    void Awake()
+    void Start()
     {
         toggleButtonImage.onChange.AddListener(OnSelectionChange);
         image = GetComponent<Image>();
@@ -22,10 +22,9 @@ public class ToogleButtonChangeSpriteColor : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unity does not call a method named Destroy on its own, so the listener is removed only if
-    /// something calls this.
+    /// The listener is removed when this component is destroyed.
     /// </summary>
-    void Destroy()
+    void OnDestroy()
     {
         toggleButtonImage.onChange.RemoveListener(OnSelectionChange);
     }

@@ -34,8 +34,11 @@ public class ToogleMusicButton : MonoBehaviour
 
     public void ToogleMusic()
     {
-        // Toggle first so the sprite shows the new state.
-        musicPlayer.ToogleEnabled();
+        // Toggle first so the sprite shows the new state. With no MusicPlayer nothing changes.
+        if (musicPlayer != null)
+        {
+            musicPlayer.ToogleEnabled();
+        }
         UpdateSprite();
     }
 }

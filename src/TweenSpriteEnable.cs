@@ -67,6 +67,11 @@ public class TweenSpriteEnable : MonoBehaviour
     {
         if (debug)
             Debug.Log("SetEnabled " + enabled + " " + instant);
+        // An object that was never active has not run Awake, so the colours are cached here.
+        if (spriteColors == null)
+        {
+            Awake();
+        }
         // Both must match to skip, because a running fade holds button.enabled false whatever the
         // target is.
         if (enabled == enabledTarget && button.enabled == enabled)

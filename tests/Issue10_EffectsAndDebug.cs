@@ -290,5 +290,119 @@ namespace YatzyTests
             WaitUntil(() => Host.Find("NewGame") != null, 2);
             Assert.Empty(errors);
         }
+
+        /// <summary>Exceptions that the engine logged, for tests that build objects without the host.</summary>
+        static List<string> LoggedExceptions()
+        {
+            var list = new List<string>();
+            Debug.handler = (type, text) => { if (type == LogType.Exception) list.Add(text); };
+            return list;
+        }
+
+        [Fact]
+        public void Effects_GlowHasItsLightAtOnEnable_CameraOrbitsThePivot_SpiralRisesOnePerTurn()
+        {
+            List<string> exceptions = LoggedExceptions();
+            GlowScript glow = new GameObject("glow", typeof(MeshRenderer), typeof(Light)).AddComponent<GlowScript>();
+            Assert.Empty(exceptions);
+            Assert.True(glow.aLight.enabled);
+
+            var cam = new GameObject("cam");
+            cam.transform.position = new Vector3(1, 2, -3);
+            var orbit = cam.AddComponent<RotateCameraAroundPivot>();
+            orbit.atPoint = new Vector3(1, 2, 3);
+            orbit.rotateY = 90;
+            SpiralEffect spiral = new GameObject("spiral").AddComponent<SpiralEffect>();
+            Frames(2);
+            Assert.Equal(6f, Vector3.Distance(cam.transform.position, orbit.atPoint), 3);
+            Assert.Equal(1f, spiral.GetComponent<LineRenderer>().GetPosition(30).y, 3);
+        }
+
+        [Fact]
+        public void Highlight_TurnedOffAndQuicklyOnAgain_EndsHighlighted()
+        {
+            Image image = new GameObject("row", typeof(Image)).GetComponent<Image>();
+            image.color = new Color(1, 1, 1, 0.8f);
+            ImageHighlight highlight = image.gameObject.AddComponent<ImageHighlight>();
+            highlight.SetState(ImageHighlightType.Highlight);
+            Wait(0.5f);
+            highlight.SetState(ImageHighlightType.NonClickable);
+            highlight.SetState(ImageHighlightType.Highlight);
+            Wait(0.5f);
+            Assert.True(image.enabled);
+            Assert.Equal(0.8f, image.color.a, 3);
+        }
+
+        [Fact]
+        public void Buttons_EnabledWhileHiddenOrNeverShown_BecomeUsable_MusicButtonWithoutPlayer()
+        {
+            Button button = Make.Button("Throw", null, "Throw");
+            var disable = button.gameObject.AddComponent<AnimatedButtonDisable>();
+            disable.SetInteractable(false);
+            Wait(0.5f);
+            button.gameObject.SetActive(false);
+            disable.SetInteractable(true);
+            Assert.True(button.interactable);
+
+            var hidden = new GameObject("hidden");
+            hidden.SetActive(false);
+            Button never = Make.Button("Never", hidden.transform);
+            var tween = never.gameObject.AddComponent<TweenSpriteEnable>();
+            tween.button = never;
+            tween.sprite = new[] { never.GetComponent<Image>() };
+            tween.texts = new Text[0];
+            tween.SetEnabled(false);
+            Assert.False(never.enabled);
+            Assert.False(never.GetComponent<Image>().enabled);
+
+            new GameObject("music").AddComponent<ToogleMusicButton>().ToogleMusic();
+        }
+
+        [Fact]
+        public void ToggleRowTint_AwakeBeforeTheRows_FollowsTheSelection_StopsWhenDestroyed()
+        {
+            List<string> exceptions = LoggedExceptions();
+            var root = new GameObject("root");
+            root.SetActive(false);
+            Image tinted = Make.Image("Tinted", root.transform);
+            var tint = tinted.gameObject.AddComponent<ToogleButtonChangeSpriteColor>();
+            var row = Make.Go("Row", root.transform).AddComponent<ToggleButtonImg>();
+            Button first = Make.Button("First", row.transform), second = Make.Button("Second", row.transform);
+            row.buttonSprite = row.selectedButtonSprite = new Sprite[3];
+            tint.associatedButton = first;
+            tint.toggleButtonImage = row;
+            tint.selectedColor = Color.green;
+            tint.deSelectedColor = Color.red;
+            root.SetActive(true);
+            Frames(1);
+            Assert.Empty(exceptions);
+            Assert.Equal(Color.green, tinted.color);
+            row.SetSelectedIndex(1);
+            Assert.Equal(Color.red, tinted.color);
+
+            Object.Destroy(tint);
+            Frames(1);
+            row.SetSelectedIndex(0);
+            Assert.Equal(Color.red, tinted.color);
+        }
+
+        [Fact]
+        public void Outline_OfASingleSilhouetteEdge_IsOneQuad()
+        {
+            var cam = new GameObject("cam", typeof(Camera));
+            cam.tag = "MainCamera";
+            cam.transform.position = new Vector3(-10, 0.5f, 0.5f);
+            cam.transform.LookAt(new Vector3(0, 0.5f, 0.5f));
+            // A roof ridge seen from one side: one slope faces the camera, the other faces away.
+            var mesh = new Mesh
+            {
+                vertices = new[] { new Vector3(0, 1, 0), new Vector3(0, 1, 1), new Vector3(-1, 0, 0.5f), new Vector3(1, 0, 0.5f) },
+                triangles = new[] { 0, 1, 2, 1, 0, 3 }
+            };
+            var outline = new GameObject("ridge").AddComponent<OutlineEffect>();
+            outline.sourceMesh = mesh;
+            outline.EnableEffect();
+            Assert.Equal(4, outline.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+        }
     }
 }

@@ -66,6 +66,10 @@ namespace UnityEngine
 
         public void SetVertexCount(int count) { }
 
-        public void SetPositions(Vector3[] newPositions) { }
+        Vector3[] positions = new Vector3[0];
+
+        public void SetPositions(Vector3[] newPositions) { positions = (Vector3[])newPositions.Clone(); }
+
+        public Vector3 GetPosition(int index) { return positions[index]; }
     }
 }
