@@ -295,7 +295,8 @@ namespace YatzyTests
         static List<string> LoggedExceptions()
         {
             var list = new List<string>();
-            Debug.handler = (type, text) => { if (type == LogType.Exception) list.Add(text); };
+            System.Action<LogType, string> inner = Debug.handler;
+            Debug.handler = (type, text) => { if (type == LogType.Exception) list.Add(text); inner(type, text); };
             return list;
         }
 

@@ -136,7 +136,8 @@ namespace YatzyTests
         public void Tablet_held_upright_is_turned_to_landscape_and_keeps_rotating()
         {
             var requests = new System.Collections.Generic.List<string>();
-            Debug.handler = (type, text) => { if (text.StartsWith("[screen] orientation")) requests.Add(text.Substring(21)); };
+            System.Action<LogType, string> inner = Debug.handler;
+            Debug.handler = (type, text) => { if (text.StartsWith("[screen] orientation")) requests.Add(text.Substring(21)); inner(type, text); };
             Screen.width = 1080;
             Screen.height = 1920;
             new GameObject("Main Camera").AddComponent<SetupScreenOrientation>();
