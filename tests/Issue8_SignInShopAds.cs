@@ -52,7 +52,7 @@ namespace YatzyTests
                 Assert.NotNull(Find<MainMenuController>());
             }
             Assert.False(login.loginSuccesful);
-            Assert.Empty(errors.Where(e => e != "Authentication failed"));
+            Assert.DoesNotContain(errors, e => e != "Authentication failed");
         }
 
         [Fact]
