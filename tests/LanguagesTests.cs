@@ -1,4 +1,4 @@
-// Issue 9: texts in the chosen language (term table I2Languages.csv) and switching language from the main menu.
+// Texts in the chosen language (term table I2Languages.csv) and switching language from the main menu.
 using System.Globalization;
 using System.Linq;
 using I2.Loc;
@@ -9,7 +9,7 @@ using YatzyHost;
 
 namespace YatzyTests
 {
-    public class Issue9_Languages : Harness
+    public class LanguagesTests : Harness
     {
         readonly CultureInfo culture = CultureInfo.CurrentUICulture;
 

@@ -1,4 +1,4 @@
-// Issue 7: online play through the Photon stand-in (room search, start, the RPC loop, forced moves), chat, lost connection, app review.
+// Online play through the Photon stand-in (room search, start, the RPC loop, forced moves), chat, lost connection, app review.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +8,7 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace YatzyTests
 {
-    public class Issue7_Online : Harness
+    public class OnlineTests : Harness
     {
         readonly List<string> logs = new List<string>();
 

@@ -1,4 +1,4 @@
-// Issue 6: the setup screen and its saved settings, the highscore screen, moving between screens.
+// The setup screen and its saved settings, the highscore screen, moving between screens.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -7,7 +7,7 @@ using Xunit;
 
 namespace YatzyTests
 {
-    public class Issue6_Screens : Harness
+    public class ScreensTests : Harness
     {
         static string Field(string name) { return YatzyHost.Host.Find(name).GetComponent<InputField>().text; }
 

@@ -1,4 +1,4 @@
-// Issue 5: a full local game of people and computer players, both rule sets and dice counts, on the host's game screen.
+// A full local game of people and computer players, both rule sets and dice counts, on the host's game screen.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,7 +6,7 @@ using Xunit;
 
 namespace YatzyTests
 {
-    public class Issue5_LocalGame : Harness
+    public class LocalGameTests : Harness
     {
         static readonly YatzyPadRows[] FiveDiceRows = Enumerable.Range(0, 20).Select(r => (YatzyPadRows)r)
             .Where(r => r > YatzyPadRows.PAD_BONUS || r < YatzyPadRows.PAD_SUM)

@@ -1,10 +1,10 @@
-// Issue 4: the host builds the scenes and takes typed commands, from the main menu to the first throw of a game.
+// The host builds the scenes and takes typed commands, from the main menu to the first throw of a game.
 using System.Linq;
 using Xunit;
 
 namespace YatzyTests
 {
-    public class Issue4_Host : Harness
+    public class HostTests : Harness
     {
         [Fact]
         public void Typed_clicks_start_a_same_device_game_from_the_main_menu_and_show_its_first_throw()

@@ -1,11 +1,11 @@
-// Issue 3: the game's rules through YatzyGame, YatzyScoreTable's game flow and YatzyAI on GameObjects.
+// The game's rules through YatzyGame, YatzyScoreTable's game flow and YatzyAI on GameObjects.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 namespace YatzyTests
 {
-    public class Issue3_Rules : Harness
+    public class RulesTests : Harness
     {
         static YatzyGame NewGame(YatzyGameRules rules, int dice, int players = 1)
         {

@@ -1,4 +1,4 @@
-// Issue 8: sign-in, achievements and leaderboards, the shop, ads between screens.
+// Sign-in, achievements and leaderboards, the shop, ads between screens.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +10,7 @@ using YatzyHost;
 
 namespace YatzyTests
 {
-    public class Issue8_SignInShopAds : Harness
+    public class SignInShopAdsTests : Harness
     {
         readonly List<string> logs = new List<string>();
 

@@ -1,4 +1,4 @@
-// Issue 10: sound and music, graphics quality, debug tools and MLog, more games, the visual effects.
+// Sound and music, graphics quality, debug tools and MLog, more games, the visual effects.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -10,7 +10,7 @@ using YatzyHost;
 
 namespace YatzyTests
 {
-    public class Issue10_EffectsAndDebug : Harness
+    public class EffectsAndDebugTests : Harness
     {
         public override void Dispose()
         {
