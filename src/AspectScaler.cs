@@ -8,7 +8,7 @@ public class AspectScaler : MonoBehaviour {
         Vector3 scale = transform.localScale;
 				// For example, 16:9 with scaleW 0.5 gives an x scale of about 0.89. Runs in edit
 				// mode too.
-				scale.x = (float) Screen.width / (float) Screen.height * scaleW;
+				scale.x = (float) Screen.width / Screen.height * scaleW;
         transform.localScale = scale;
     }
 }

@@ -56,7 +56,6 @@ public class AvatarImages : MonoBehaviour {
     // Frees tmp's GPU memory; newTexture already holds the pixels.
     tmp.Release();
 
-    Sprite s = Sprite.Create(newTexture, new Rect(0, 0, newTexture.width, newTexture.height), new Vector2(0.5f, 0.5f));
-    return s;
+    return Sprite.Create(newTexture, new Rect(0, 0, newTexture.width, newTexture.height), new Vector2(0.5f, 0.5f));
   }
 }

@@ -35,13 +35,13 @@ public class CubePos : MonoBehaviour
     }
     void LateUpdate()
     {
-        var localToWorldMatrix = transform.worldToLocalMatrix;
+        var worldToLocalMatrix = transform.worldToLocalMatrix;
 
-        Shader.SetGlobalMatrix(nameId, localToWorldMatrix);
+        Shader.SetGlobalMatrix(nameId, worldToLocalMatrix);
 
         // The light direction is expressed in this cube's local space, because the matrix is
         // world-to-local.
-        var lightDirWorld = localToWorldMatrix.MultiplyVector(-aLight.forward);
-        Shader.SetGlobalVector(lightDirNameId, new Vector4(lightDirWorld.x, lightDirWorld.y, lightDirWorld.z, 0));
+        var lightDirLocal = worldToLocalMatrix.MultiplyVector(-aLight.forward);
+        Shader.SetGlobalVector(lightDirNameId, new Vector4(lightDirLocal.x, lightDirLocal.y, lightDirLocal.z, 0));
     }
 }

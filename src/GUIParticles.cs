@@ -142,11 +142,11 @@ public class GUIParticles : MonoBehaviour
     {
         yield return null;
 
-        float deltaTime = Time.deltaTime;
+        float time = Time.deltaTime;
 
         float emissionFractionInBurst = 0f;
         // The loop also ends when OnDisable clears the handle.
-        while (deltaTime < duration && burst != null)
+        while (time < duration && burst != null)
         {
             emissionFractionInBurst += Time.deltaTime * emissionRate;
 
@@ -160,7 +160,7 @@ public class GUIParticles : MonoBehaviour
             emissionFractionInBurst = emissionFractionInBurst % 1;
 
             yield return null;
-            deltaTime += Time.deltaTime;
+            time += Time.deltaTime;
         }
 
         burst = null;

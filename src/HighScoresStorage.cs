@@ -76,7 +76,7 @@ public class HighScoresStorage
 
 
         // Select which type of highscore to save to and which last the result is top.
-        int newTop = 0; bool topNotDeclaredYet = false;             // If first round of switching round the
+        int newTop = 0; bool topDeclared = false;                   // If first round of switching round the
                                                                     // new rank of the entry (1 being best, 20 worst)
 		string dice_type_toSave = FIVEDICE_PREFIX;
         // Five-dice and six-dice tables stay separate, and the "us" flag adds a further prefix on
@@ -129,9 +129,9 @@ public class HighScoresStorage
 
                     // Only the first swap records a rank; later swaps just move older entries
                     // down.
-                    if (!topNotDeclaredYet)
+                    if (!topDeclared)
                     {
-                        topNotDeclaredYet = true;
+                        topDeclared = true;
                         newTop = i;
                     }
                 }
@@ -153,9 +153,9 @@ public class HighScoresStorage
 
                 // If the table had room but the new score was lowest, this empty slot is the new
                 // score's rank.
-                if (!topNotDeclaredYet)
+                if (!topDeclared)
                 {
-                    topNotDeclaredYet = true;
+                    topDeclared = true;
                     newTop = i;
                 }
 			}

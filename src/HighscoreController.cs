@@ -68,7 +68,7 @@ public class HighscoreController : MonoBehaviour
         float endSum = 0;
         // Ranks 1 to 20 are read; missing entries, zero scores and AI players are left out of the
         // table.
-        for (int i = 1; i <= 20; ++i)
+        for (int i = HighScoresStorage.HIGHSCORE_TOP; i <= HighScoresStorage.HIGHSCORE_BOTTOM; ++i)
         {
             HighScoresEntry hse = hss.GetEntry(five, us, i);
             if (hse == null)
@@ -94,9 +94,8 @@ public class HighscoreController : MonoBehaviour
             rt.anchoredPosition = new Vector2(0, rt.anchoredPosition.y);
 
             // get date in correct format
-            string datestr = hse.date;
             // Stored dates must be exactly yyyy-MM-dd; any other format throws here.
-            DateTime date = DateTime.ParseExact(datestr, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+            DateTime date = DateTime.ParseExact(hse.date, "yyyy-MM-dd", CultureInfo.InvariantCulture);
 
             g.transform.GetChild(0).GetComponent<Text>().text = date.ToShortDateString();
             g.transform.GetChild(1).GetComponent<Text>().text = hse.playername;
@@ -132,11 +131,11 @@ public class HighscoreController : MonoBehaviour
     IEnumerator ScrollToTop()
     {
         Canvas.ForceUpdateCanvases();
-        VerticalLayoutGroup hlg = tableRoot.GetComponent<VerticalLayoutGroup>();
-        hlg.CalculateLayoutInputHorizontal();
-        hlg.CalculateLayoutInputVertical();
-        hlg.SetLayoutHorizontal();
-        hlg.SetLayoutVertical();
+        VerticalLayoutGroup layoutGroup = tableRoot.GetComponent<VerticalLayoutGroup>();
+        layoutGroup.CalculateLayoutInputHorizontal();
+        layoutGroup.CalculateLayoutInputVertical();
+        layoutGroup.SetLayoutHorizontal();
+        layoutGroup.SetLayoutVertical();
         verticalScrollbar.GetComponentInParent<ScrollRect>().StopMovement();
         verticalScrollbar.GetComponentInParent<ScrollRect>().velocity = Vector2.zero;
         verticalScrollbar.GetComponentInParent<ScrollRect>().verticalNormalizedPosition = 1f;

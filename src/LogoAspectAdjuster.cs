@@ -21,7 +21,7 @@ public class LogoAspectAdjuster : MonoBehaviour
     {
         width = Screen.width;
         height = Screen.height;
-        aspect = width / (float)height;
+        aspect = width / height;
 
         if (aspect < ah)
         {

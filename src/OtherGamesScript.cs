@@ -51,12 +51,11 @@ public class OtherGamesScript : MonoBehaviour, IBeginDragHandler, IDragHandler, 
     {
         if (scrollView != null)
         {
-            PointerEventData pointerData = eventData;
             // Drags are handed to the parent scroll view so swiping over an entry still scrolls
             // the list.
-            pointerData.pointerDrag = scrollView.gameObject;
+            eventData.pointerDrag = scrollView.gameObject;
 
-            scrollView.OnBeginDrag(pointerData);
+            scrollView.OnBeginDrag(eventData);
         }
     }
 
@@ -64,10 +63,9 @@ public class OtherGamesScript : MonoBehaviour, IBeginDragHandler, IDragHandler, 
     {
         if (scrollView != null)
         {
-            PointerEventData pointerData = eventData;
-            pointerData.pointerDrag = scrollView.gameObject;
+            eventData.pointerDrag = scrollView.gameObject;
 
-            scrollView.OnDrag(pointerData);
+            scrollView.OnDrag(eventData);
         }
     }
 
@@ -75,10 +73,9 @@ public class OtherGamesScript : MonoBehaviour, IBeginDragHandler, IDragHandler, 
     {
         if (scrollView != null)
         {
-            PointerEventData pointerData = eventData;
-            pointerData.pointerDrag = scrollView.gameObject;
+            eventData.pointerDrag = scrollView.gameObject;
 
-            scrollView.OnEndDrag(pointerData);
+            scrollView.OnEndDrag(eventData);
         }
     }
 }

@@ -201,13 +201,13 @@ public class OutlineEffect : MonoBehaviour
                 if (edgeDict.TryGetValue(key, out other))
                 {
                     // Other(triangle) has face oriented toward/away camera
-                    var dot = Vector3.Angle(normal, other);
+                    var angle = Vector3.Angle(normal, other);
 
                     // An edge is outlined only when its second triangle differs by more than
                     // minAngle degrees and faces the other way. Border edges, seen once, never
                     // qualify. A third triangle on an edge is compared with the first.
                     var diffOrient = Mathf.Sign(other.z) != Mathf.Sign(normal.z);
-                    if (dot > minAngle && diffOrient)
+                    if (angle > minAngle && diffOrient)
                     {
                         // There is an outline on this edge                        
                         outlineIndices.Add(index1);
@@ -242,7 +242,7 @@ public class OutlineEffect : MonoBehaviour
         for (int i = 0; i < outlineIndices.Count; i += 2)
         {
             // Gray runs from black at the path start upward: 8 indices give 0, 0.25, 0.5, 0.75.
-            float grayscale = (float)i / (float)outlineIndices.Count;
+            float grayscale = (float)i / outlineIndices.Count;
             Gizmos.color = new Color(grayscale, grayscale, grayscale);
             if (drawGizmo)
             {

@@ -31,8 +31,7 @@ public class PhotonCommandQueue : MonoBehaviour
                 return -1;
             return 1;
         });
-        string s = CommandsToString();
-        MLog.Log("NetworkCommand", "Add", name, s);
+        MLog.Log("NetworkCommand", "Add", name, CommandsToString());
     }
 
     public void TickCommand()

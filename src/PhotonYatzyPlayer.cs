@@ -130,13 +130,13 @@ public class PhotonYatzyPlayer: Photon.PunBehaviour {
 		return str+"]";
 	}
 
-	string ToStr(int [] selectionState) {
+	string ToStr(int [] values) {
 		
-		if (selectionState == null) {
+		if (values == null) {
 			return "null";
 		}
 		string str = "[";
-		foreach (int value in selectionState) {
+		foreach (int value in values) {
 			str += value;
 			str += ",";
 		}

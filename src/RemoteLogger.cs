@@ -43,8 +43,7 @@ public class RemoteLogger : MonoBehaviour {
     // Redirects are not followed, and the request gives up after 60 seconds.
     request.redirectLimit = 0;
     request.timeout = 60;
-    UploadHandlerRaw uH = new UploadHandlerRaw(utfBytes);
-    request.uploadHandler = uH;
+    request.uploadHandler = new UploadHandlerRaw(utfBytes);
     // Returns as soon as the send starts, and no response is read.
     request.SendWebRequest();
   }

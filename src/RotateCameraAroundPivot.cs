@@ -23,9 +23,9 @@ public class RotateCameraAroundPivot : MonoBehaviour {
         // Rotate (0,0,-distance) by pitch rotateX and yaw rotateY around atPoint. For example,
         // rotateY=90 and distance=5 give atPoint + (-5,0,0).
         var transformMatrix = Matrix4x4.TRS(atPoint, Quaternion.Euler(rotateX,rotateY,0),Vector3.one);
-        Vector3 position2 = transformMatrix.MultiplyPoint(new Vector3(0.0f, 0.0f, -distance));
+        Vector3 position = transformMatrix.MultiplyPoint(new Vector3(0.0f, 0.0f, -distance));
         
-        transform.position = position2;
+        transform.position = position;
         transform.LookAt(atPoint);
     }
 

@@ -111,10 +111,10 @@ public class ScalingPlayerList : MonoBehaviour
         while (time < transitionTime)
         {
             float offset = 0;
-            float rt = time / transitionTime;
+            float progress = time / transitionTime;
             for (int i = 0; i < childs.Count; ++i)
             {
-                childs[i].localScale = Vector3.one * Mathf.Lerp(scales[i], targetScales[i], Mathf.SmoothStep(0f, 1f, rt));
+                childs[i].localScale = Vector3.one * Mathf.Lerp(scales[i], targetScales[i], Mathf.SmoothStep(0f, 1f, progress));
                 childs[i].localPosition = new Vector3(0, offset, 0);
                 offset += yOffset * childs[i].localScale.y;
             }

@@ -208,7 +208,7 @@ public class ScoreTableBackground : MonoBehaviour
         for (int i = 0; i <= rows; i++)
         {
             int thick;
-            int tempY0 = GetHorizontalLine(i, false, out thick);
+            int y0 = GetHorizontalLine(i, false, out thick);
             int y1 = GetHorizontalLine(i, true, out thick);
             int y2 = GetHorizontalLine(i + 1, false);
 
@@ -226,7 +226,7 @@ public class ScoreTableBackground : MonoBehaviour
                 painter.currentColor = borderColorHorizontal;
             }
 
-            painter.FillRect(new Vector2(0, tempY0), new Vector2(width, y1));
+            painter.FillRect(new Vector2(0, y0), new Vector2(width, y1));
 
             // Cell rects are divided by the canvas scale so they are in canvas units rather than
             // texture pixels.

@@ -487,10 +487,9 @@ public class SetupGame : MonoBehaviour
             // Frames where the player list is hidden do not count towards the cycle total.
             if (playerNames[0] != null && playerNames[0].IsActive())
             {
-                ImageToggle toggle = playerNamesOnlineImage;
-                if (toggle != null)
+                if (playerNamesOnlineImage != null)
                 {
-                    toggle.ChangeImage();
+                    playerNamesOnlineImage.ChangeImage();
                     i++;
                 }
                 else
@@ -550,9 +549,9 @@ public class SetupGame : MonoBehaviour
             startPressed = true;
 
             // A typed online name is enough to start without signing in.
-            bool loginSuccOrHasName = (playerNamesOnline.text.Length > 0);
+            bool hasOnlineName = (playerNamesOnline.text.Length > 0);
 
-            if (socialLogin.loginSuccesful || loginSuccOrHasName)
+            if (socialLogin.loginSuccesful || hasOnlineName)
             {
                 DoStartGame();
             }
@@ -722,8 +721,7 @@ public class SetupGame : MonoBehaviour
 
         for (int i = 0; i < 4; i++)
         {
-            bool includeThisActive = playerNames[i].IsActive() && playerNames[i].isFocused;
-            active |= includeThisActive;
+            active |= (playerNames[i].IsActive() && playerNames[i].isFocused);
         }
 
         active |= (privateRoomName.IsActive() && privateRoomName.isFocused);
@@ -816,7 +814,7 @@ public class SetupGame : MonoBehaviour
         if (loader.GetLoadedScenesCount() == 1)
         {
             // if we want to be able to go back to the game state
-            bool svOk = SaveGame(false);
+            SaveGame(false);
         }
 
         FindObjectOfType<YatzySceneLoader>().PopScene();

@@ -54,8 +54,7 @@ public class SocialLogin : MonoBehaviour {
     }
     Debug.LogError("Create Social Login - should not happen!");
     GameObject loginObject = new GameObject("Social Login");
-    SocialLogin socialLogin = loginObject.AddComponent<SocialLogin>();
-    return socialLogin;
+    return loginObject.AddComponent<SocialLogin>();
   }
 
 

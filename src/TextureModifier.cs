@@ -1,7 +1,7 @@
 using UnityEngine;
 public class TextureModifier{
 	public static void MakeCircular(Texture2D tex,bool smooth){
-		Vector2 c = new Vector2((float)tex.width/2f,(float)tex.height/2f);
+		Vector2 c = new Vector2(tex.width/2f,tex.height/2f);
 		// Half the shorter side minus one; a 64x64 texture gives centre (32,32) and radius 31.
 		float radius = Mathf.Min(c.x, c.y) -1;
 		Color[] pix = tex.GetPixels();

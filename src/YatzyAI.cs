@@ -45,14 +45,12 @@ public class YatzyAI : MonoBehaviour
     /// </summary>
     public YatzyPadRows PickRowForScoreInsertion(int playerIndex)
     {
-        YatzyGame tmpGame = game;
-
         // Look for any difficult picks
         for (int i = 0; i < DIFFICULT_PICKS.Length; i++)
         {
             // Any non-zero score on one of these rows is taken at once, ahead of every ratio
             // comparison below.
-            if (tmpGame.IsValidChoice(playerIndex, DIFFICULT_PICKS[i]) && tmpGame.CalcVirtualScoreAtRow((int)DIFFICULT_PICKS[i])  > 0)
+            if (game.IsValidChoice(playerIndex, DIFFICULT_PICKS[i]) && game.CalcVirtualScoreAtRow((int)DIFFICULT_PICKS[i])  > 0)
             {
                 return DIFFICULT_PICKS[i];
             }
@@ -65,9 +63,9 @@ public class YatzyAI : MonoBehaviour
 
         // Rows are walked by integer index 0 to 19, so the pad enum must keep the six top rows
         // first in face order (ones at 0, sixes at 5) for the (DiceValue)(i + 1) mapping to hold.
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < (int)YatzyPadRows.PAD_TOTAL; i++)
         {
-            if (tmpGame.IsValidChoice(playerIndex, (YatzyPadRows) i))
+            if (game.IsValidChoice(playerIndex, (YatzyPadRows) i))
             {
                 // A top six row is returned as soon as it is reached, before later rows are
                 // scored, so enough matching dice here overrides any better lower-pad result.
@@ -78,18 +76,18 @@ public class YatzyAI : MonoBehaviour
                     int numWithRowValue = GetNumberOfDiceWithValue(rowValue);
                     // Example: with five dice, three sixes take the sixes row at once; with the
                     // larger dice count, four are needed.
-                    int enoughDice = tmpGame.isFiveDiceGame ? 3 : 4;
+                    int enoughDice = game.isFiveDiceGame ? 3 : 4;
                     if (numWithRowValue >= enoughDice)
                     {
                         return (YatzyPadRows)i;
                     }
                 }
 
-                int score = tmpGame.CalcVirtualScoreAtRow(i);
+                int score = game.CalcVirtualScoreAtRow(i);
                 // The ratio ranks rows by how close the throw comes to the row's own maximum, so a
                 // small row filled well can beat a large row filled poorly; on equal ratios the
                 // higher raw score wins.
-                float scorePercentageOfInsertMaximum = (float)score / (float)tmpGame.GetMaxInsertScoreAtRow(i);
+                float scorePercentageOfInsertMaximum = (float)score / game.GetMaxInsertScoreAtRow(i);
                 if (scorePercentageOfInsertMaximum > selectedRowPercentage || Mathf.Approximately(scorePercentageOfInsertMaximum, selectedRowPercentage) && score > selectedRowScore)
                 {
                     selectedRowScore = score;
@@ -100,7 +98,7 @@ public class YatzyAI : MonoBehaviour
         }
 
         // House is a special case - pick it whenever it scores at least 22
-        if (tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_HOUSE) && tmpGame.CalcVirtualScoreAtRow(17) >= 22)
+        if (game.IsValidChoice(playerIndex, YatzyPadRows.PAD_HOUSE) && game.CalcVirtualScoreAtRow((int)YatzyPadRows.PAD_HOUSE) >= 22)
         {
             return YatzyPadRows.PAD_HOUSE;
         }
@@ -116,7 +114,7 @@ public class YatzyAI : MonoBehaviour
             // Loop over our custom strike order
             for (int i = 0; i < STRIKE_ORDER.Length; i++)
             {
-                if (tmpGame.IsValidChoice(playerIndex, STRIKE_ORDER[i]))
+                if (game.IsValidChoice(playerIndex, STRIKE_ORDER[i]))
                 {
                     selectedRow = (int) STRIKE_ORDER[i];
                     break;
@@ -127,9 +125,9 @@ public class YatzyAI : MonoBehaviour
         // If we didn't see any of the custom order, strike the very first one we see.
         if (selectedRow == -1)
         {
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < (int)YatzyPadRows.PAD_TOTAL; i++)
             {
-                if (tmpGame.IsValidChoice(playerIndex, (YatzyPadRows) i))
+                if (game.IsValidChoice(playerIndex, (YatzyPadRows) i))
                 {
                     selectedRow = i;
                     break;
@@ -193,8 +191,6 @@ public class YatzyAI : MonoBehaviour
 
     public GoalDesirabilityWithHold GetGoalDesirabilityAndDiceToHold(int playerIndex, AIGoal goal)
     {
-        YatzyGame tmpGame = game;
-
         // First see if there's anything that might qualify with this goal
         if (!IsAnythingWithGoalNeeded(playerIndex, goal))
         {
@@ -212,11 +208,11 @@ public class YatzyAI : MonoBehaviour
 
                 DiceValue highestDiceValueWithMostDice = GetHighestDiceValueWithMostDies();
                 int numDicesWithMostDice = GetNumberOfDiceWithValue(highestDiceValueWithMostDice);
-                int goodEnoughMinDice = tmpGame.isFiveDiceGame ? 3 : 4;
+                int goodEnoughMinDice = game.isFiveDiceGame ? 3 : 4;
 
                 // The top six row index is the face value minus one, e.g. a most common face of
                 // Five checks the fives row at index 4. Only enough such dice make it the top goal.
-                if (tmpGame.IsValidChoice(playerIndex, (YatzyPadRows)((int)highestDiceValueWithMostDice - 1)) && numDicesWithMostDice >= goodEnoughMinDice)
+                if (game.IsValidChoice(playerIndex, (YatzyPadRows)((int)highestDiceValueWithMostDice - 1)) && numDicesWithMostDice >= goodEnoughMinDice)
                 {
                     return new GoalDesirabilityWithHold(AIGoal.MANY_OF_ONE_KIND, 0.95f, GetDiceWithValues(highestDiceValueWithMostDice));
                 }
@@ -227,10 +223,10 @@ public class YatzyAI : MonoBehaviour
                 {
                     // The highest desirable might be at the bottom (15, 20, 25 etc)
 
-                    if (tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_ONE_PAIR) ||
-                        tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_THREE_OF_A_KIND) ||
-                        tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_FOUR_OF_A_KIND) ||
-                        tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_YATZY))
+                    if (game.IsValidChoice(playerIndex, YatzyPadRows.PAD_ONE_PAIR) ||
+                        game.IsValidChoice(playerIndex, YatzyPadRows.PAD_THREE_OF_A_KIND) ||
+                        game.IsValidChoice(playerIndex, YatzyPadRows.PAD_FOUR_OF_A_KIND) ||
+                        game.IsValidChoice(playerIndex, YatzyPadRows.PAD_YATZY))
                     {
                         Debug.Log("go for all alike but not top 6");
 
@@ -242,9 +238,9 @@ public class YatzyAI : MonoBehaviour
                         // For 4 of a kind, value is 60
                         // For five of a kind, value is 75
 
-                        if (!tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_ONE_PAIR) &&
-                            !tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_THREE_OF_A_KIND) &&
-                            !tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_FOUR_OF_A_KIND))
+                        if (!game.IsValidChoice(playerIndex, YatzyPadRows.PAD_ONE_PAIR) &&
+                            !game.IsValidChoice(playerIndex, YatzyPadRows.PAD_THREE_OF_A_KIND) &&
+                            !game.IsValidChoice(playerIndex, YatzyPadRows.PAD_FOUR_OF_A_KIND))
                         {
                             return new GoalDesirabilityWithHold(AIGoal.MANY_OF_ONE_KIND, 0.3f,
                                 GetDiceWithValues(
@@ -269,7 +265,7 @@ public class YatzyAI : MonoBehaviour
                 numDicesWithMostDice = GetNumberOfDiceWithValue(highestDiceValueWithMostDice);
                 // Example: with five dice, two matching dice give 0.6, three or more give 0.95;
                 // below two gives 0.2.
-                int minDicesAcceptThreshold = tmpGame.isFiveDiceGame ? 2 : 3;
+                int minDicesAcceptThreshold = game.isFiveDiceGame ? 2 : 3;
 
                 if (numDicesWithMostDice >= minDicesAcceptThreshold)
                 {
@@ -298,7 +294,7 @@ public class YatzyAI : MonoBehaviour
                 // two pair won't accept anything less than 9
                 if (totalValueOfTwoHigh >= 9)
                 {
-                    int minNeeded = tmpGame.isFiveDiceGame ? 3 : 4;
+                    int minNeeded = game.isFiveDiceGame ? 3 : 4;
                     if (firstWithMostNum + secondWithMostNum >= minNeeded)
                     {
                         // Do we definitely have a two of three scenario?
@@ -306,7 +302,7 @@ public class YatzyAI : MonoBehaviour
                         float desirability = totalValueOfTwoHigh >= 10 && firstWithMostNum >= 2 && secondWithMostNum >= 2 ? 1.0f : 0.8f;
 
                         // Remove some desirability if we haven't got the strength of these rows
-                        if (!tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_TWO_PAIRS) && !tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_HOUSE))
+                        if (!game.IsValidChoice(playerIndex, YatzyPadRows.PAD_TWO_PAIRS) && !game.IsValidChoice(playerIndex, YatzyPadRows.PAD_HOUSE))
                         {
                             // Without two pairs or house open, the goal drops to 0.4 or 0.2.
                             desirability -= 0.6f;
@@ -326,7 +322,7 @@ public class YatzyAI : MonoBehaviour
             case AIGoal.MANY_DIFFERENT:
                 // Small Straight, High Straight, Royal - goal is to hold the most different dice in series 12345
                 int totalDifferent = GetNumDifferentDice(DiceValue.Invalid);
-                int requiredDiceThreshold = tmpGame.isFiveDiceGame ? 3 : 4;
+                int requiredDiceThreshold = game.isFiveDiceGame ? 3 : 4;
                 if (totalDifferent >= requiredDiceThreshold)
                 {
                     // Passing One counts distinct faces other than One, i.e. how many of Two to
@@ -337,7 +333,7 @@ public class YatzyAI : MonoBehaviour
 
                     // The royal row is only considered in the larger dice game, and only when the
                     // throw spans both ends (both a One and a Six are present).
-                    if (!tmpGame.isFiveDiceGame && totalDifferent > numLow && totalDifferent > numHigh && tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_ROYAL))
+                    if (!game.isFiveDiceGame && totalDifferent > numLow && totalDifferent > numHigh && game.IsValidChoice(playerIndex, YatzyPadRows.PAD_ROYAL))
                     {
                         except = DiceValue.Invalid;
                     }
@@ -345,11 +341,11 @@ public class YatzyAI : MonoBehaviour
                     {
                         // More faces among Two to Six than among One to Five means aiming for the
                         // high straight, so the One is not held.
-                        if (numLow >= numHigh && tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_HIGH_STRAIGHT))
+                        if (numLow >= numHigh && game.IsValidChoice(playerIndex, YatzyPadRows.PAD_HIGH_STRAIGHT))
                         {
                             except = DiceValue.One;
                         }
-                        else if(numLow < numHigh && tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_SMALL_STRAIGHT))
+                        else if(numLow < numHigh && game.IsValidChoice(playerIndex, YatzyPadRows.PAD_SMALL_STRAIGHT))
                         {
                             except = DiceValue.Six;
                         }
@@ -357,9 +353,9 @@ public class YatzyAI : MonoBehaviour
 
                     // If not accepting the strike now, we are betting on the higher possibility yielding a high score
 
-                    float desirability = tmpGame.CalcVirtualScoreAtRow(14) > 0 ||
-                                         tmpGame.CalcVirtualScoreAtRow(15) > 0 ||
-                                         tmpGame.CalcVirtualScoreAtRow(16) > 0
+                    float desirability = game.CalcVirtualScoreAtRow((int)YatzyPadRows.PAD_SMALL_STRAIGHT) > 0 ||
+                                         game.CalcVirtualScoreAtRow((int)YatzyPadRows.PAD_HIGH_STRAIGHT) > 0 ||
+                                         game.CalcVirtualScoreAtRow((int)YatzyPadRows.PAD_ROYAL) > 0
                         ? 0.9f
                         : 0.1f;
                     return new GoalDesirabilityWithHold(AIGoal.MANY_DIFFERENT, desirability, GetHoldWithDifferentDice(except));
@@ -410,8 +406,7 @@ public class YatzyAI : MonoBehaviour
             }
         }
 
-        DiceValue ret = (DiceValue) (highestIndex + 1);
-        return ret;
+        return (DiceValue) (highestIndex + 1);
     }
 
     public DiceValue GetHighestDiceValueWithMostDies()
@@ -437,8 +432,7 @@ public class YatzyAI : MonoBehaviour
             }
         }
 
-        DiceValue ret = (DiceValue) (highestIndex + 1);
-        return ret;
+        return (DiceValue) (highestIndex + 1);
     }
 
 
@@ -451,11 +445,11 @@ public class YatzyAI : MonoBehaviour
         List<int> shouldHold = new List<int>();
         for (int i = 0; i < vals.Length; i++)
         {
-            int cast = (int) vals[i];
+            int face = (int) vals[i];
             // Only the first die of each face is held, so a throw of 2, 2, 3, 5 holds three dice.
-            if (!seen[cast] && vals[i] != except)
+            if (!seen[face] && vals[i] != except)
             {
-                seen[cast] = true;
+                seen[face] = true;
                 shouldHold.Add(i);
             }
         }
@@ -503,36 +497,35 @@ public class YatzyAI : MonoBehaviour
 
     private bool IsAnythingWithGoalNeeded(int playerIndex, AIGoal goal)
     {
-        YatzyGame tmpGame = game;
         switch (goal)
         {
             case AIGoal.MANY_OF_ONE_KIND:
                 return
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_ONES) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_TWOS) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_THREES) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_FOURS) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_FIVES) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_SIXS) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_ONE_PAIR) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_THREE_OF_A_KIND) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_FOUR_OF_A_KIND) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_YATZY);
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_ONES) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_TWOS) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_THREES) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_FOURS) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_FIVES) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_SIXS) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_ONE_PAIR) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_THREE_OF_A_KIND) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_FOUR_OF_A_KIND) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_YATZY);
 
             case AIGoal.MANY_OF_MULTIPLE_KINDS:
                 return
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_TWO_PAIRS) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_THREE_PAIRS) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_TWO_TIMES_THREE) ||
-                    tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_HOUSE);
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_TWO_PAIRS) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_THREE_PAIRS) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_TWO_TIMES_THREE) ||
+                    game.IsValidChoice(playerIndex, YatzyPadRows.PAD_HOUSE);
 
             case AIGoal.MANY_DIFFERENT:
-                return tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_SMALL_STRAIGHT) ||
-                       tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_HIGH_STRAIGHT) ||
-                       tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_ROYAL);
+                return game.IsValidChoice(playerIndex, YatzyPadRows.PAD_SMALL_STRAIGHT) ||
+                       game.IsValidChoice(playerIndex, YatzyPadRows.PAD_HIGH_STRAIGHT) ||
+                       game.IsValidChoice(playerIndex, YatzyPadRows.PAD_ROYAL);
 
             case AIGoal.CHANCE:
-                return tmpGame.IsValidChoice(playerIndex, YatzyPadRows.PAD_CHANCE);
+                return game.IsValidChoice(playerIndex, YatzyPadRows.PAD_CHANCE);
         }
         return false;
     }

@@ -542,8 +542,7 @@ public class YatzyGUIController : MonoBehaviour {
 	{
 		if (yatzyGame.gameState == YatzyGameState.BeginGame)
 		{
-			float delay = timeEpsilon;
-			Invoke("PlayNewGame", delay);
+			Invoke("PlayNewGame", timeEpsilon);
 			OnBeginNewGame(yatzyGame);
 		}
 		else if (yatzyGame.gameState == YatzyGameState.InitPlayerTurn)
@@ -963,9 +962,8 @@ public class YatzyGUIController : MonoBehaviour {
 		if (isLocalPlayer && allowMoreThrows)
 		{
 			throwButtonT.SetEnabled(true, false);
-			AnimatedButtonDisable tbd = throwButtonDisable;
-			if (tbd != null) {
-				tbd.SetInteractable(true);
+			if (throwButtonDisable != null) {
+				throwButtonDisable.SetInteractable(true);
 			}
 		}
 

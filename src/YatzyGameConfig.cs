@@ -103,8 +103,8 @@ public class YatzyGameConfig : MonoBehaviour
         // as saved when more players are picked.
         for (int i = 0; i < players.Length; i++)
         {
-            // By default seat 0 gets type 0 and every other seat gets type 1.
-            players[i] = (YatzyPlayerType)PlayerPrefs.GetInt("YatzyGameConfig.playerType" + i, i == 0 ? 0 : 1);
+            // By default seat 0 is a person (Human) and every other seat a computer (Computer).
+            players[i] = (YatzyPlayerType)PlayerPrefs.GetInt("YatzyGameConfig.playerType" + i, i == 0 ? (int)YatzyPlayerType.Human : (int)YatzyPlayerType.Computer);
 
             for (int j = 0; j < playerNamesStandard[i].Length; j++)
             {

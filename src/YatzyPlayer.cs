@@ -377,11 +377,9 @@ public class YatzyPlayer : MonoBehaviour
     /// </summary>
     public void ConvertToOfflinePlayer()
     {
-        bool wasLocal = isLocalPlayer;
-
         isNetworkPlayer = false;
 
-        isAI = !wasLocal;
+        isAI = !isLocalPlayer;
 
         networkPlayer = null;
     }

@@ -25,9 +25,8 @@ public class YatzySceneLoader : MonoBehaviour
 
     public static bool IsPhoneAspectOneTwo()
     {
-        float aspect = (float)Screen.width / (float)Screen.height;
-        bool b = aspect > 0.46f && aspect < 0.51f;
-        return b;
+        float aspect = (float)Screen.width / Screen.height;
+        return aspect > 0.46f && aspect < 0.51f;
     }
 
     public static bool IsPhone()

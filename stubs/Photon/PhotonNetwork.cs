@@ -349,7 +349,7 @@ public static class PhotonNetwork
         GameObject go;
         try
         {
-            go = (GameObject)Object.Instantiate(prefab, position, rotation);
+            go = Object.Instantiate(prefab, position, rotation);
         }
         finally
         {
