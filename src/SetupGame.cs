@@ -203,7 +203,7 @@ public class SetupGame : MonoBehaviour
 
         // Signs in again without user action only if an earlier sign-in once succeeded. Clearing
         // socialAuthRunOnce lets Update handle the new result.
-        if (PlayerPrefs.GetInt("SocialLoginSuccess", 0) == 1) {
+        if (PlayerPrefs.GetInt(SocialLogin.PlayerPrefsKey, 0) == 1) {
             socialAuthRunOnce = false;
             socialLogin.Authenticate();
         }

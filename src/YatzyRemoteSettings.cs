@@ -35,7 +35,7 @@ public class YatzyRemoteSettings : MonoBehaviour
         {
             Unity_Ads_Posibility = fetched;
             PlayerPrefs.SetFloat("Unity_Ads", fetched);
-            PlayerPrefs.DeleteKey("Ads_Distribution");
+            PlayerPrefs.DeleteKey(GUIAdController.DistributionKey);
             PlayerPrefs.Save();
         }
 
